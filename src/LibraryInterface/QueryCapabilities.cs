@@ -30,7 +30,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface
         /// <summary>
         /// Retrieve a serializable object to indicate capability
         /// </summary>
-        public Common.SerializableObject GetSerializableObject()
+        public AppDevKit.Common.SerializableObject GetSerializableObject()
         {
             // Returns null until SerializedData has been assigned.
             return SerializedData;

@@ -6,7 +6,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface
     /// <summary>
     /// Serializable data for the instance type.
     /// </summary>
-    internal class QuerySerializableObject : Common.SerializableObject
+    internal class QuerySerializableObject : AppDevKit.Common.SerializableObject
     {
         /// Version of the data format
         private const int VERSION = 1;
@@ -40,7 +40,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface
         {
             // extraData is stored as an XML string so the receiving side can choose the concrete
             // type, using DeviceClassName as the hint.
-            ExtraData = Common.SerializableObject.SerializeToXmlString(extraData);
+            ExtraData = AppDevKit.Common.SerializableObject.SerializeToXmlString(extraData);
             DeviceClassName = deviceClassName;
         }
     }

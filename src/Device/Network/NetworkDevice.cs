@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 
 using Norvirex.AppDevKit.Query2.Communication.Network.Snmp;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.Parameter;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo;
 using Norvirex.AppDevKit.Query2.Device.StatusInfo;
 using Norvirex.AppDevKit.Query2.LibraryInterface;
@@ -12,6 +11,9 @@ using Norvirex.AppDevKit.Query2.LibraryInterface;
 namespace Norvirex.AppDevKit.Query2.Device.Network
 {
     using Communication.Command.MIBCommand;
+    using FirmVersionMIB = Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FirmVersionMIB;
+    using FaxMemoryInformationMIB = Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FaxMemoryInformationMIB;
+    using SecureFunctionLockMIB = Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.SecureFunctionLockMIB;
     using Norvirex.AppDevKit.Query2.Communication.Network.Connection.IF;
 
     /// <summary>

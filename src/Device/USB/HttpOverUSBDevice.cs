@@ -13,7 +13,7 @@ using Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FaxMemoryInform
 using Norvirex.AppDevKit.Query2.Communication.Common.Parser.BrInfoMaintenance;
 using Norvirex.AppDevKit.Query2.Communication.Common.Parser.FunctionCapability;
 using Norvirex.AppDevKit.Query2.Communication.Common.Parser.SupplyMethod;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo.FirmwareInfo;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo.Supply;
@@ -24,7 +24,6 @@ using Norvirex.AppDevKit.Query2.LibraryInterface;
 using Norvirex.AppDevKit.Query2.StatusMessageResourceLib;
 using Norvirex.AppDevKit.Query2.StatusMessageResourceLib.StatusMessage;
 using Norvirex.Common.DeviceControl;
-using Norvirex.Common.DeviceControl.BrOID;
 using HttpToUsbBridgeClient;
 using static HttpToUsbBridgeClient.BridgeClient;
 
@@ -119,6 +118,39 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
         }
 
         public IEnumerable<QueryParam> QueryCapabilities => new List<QueryParam> {QueryParam.GetStatus};
+
+        /// <summary>
+        /// Reads the firmware versions through the bridge.
+        /// </summary>
+        public async Task<FirmwareInformation> QueryFirmwareInformation(CancellationToken? token = null)
+        {
+            return await new Communication.Command.PJLCommand.FirmVersionPJL.FirmVersionPJLCommand()
+                .QueryByHttpOverUSB(deviceInfo.ConnectionInfo.VendorID, deviceInfo.ConnectionInfo.ProductID, token).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Not offered through the bridge, as QueryCapabilities says.
+        /// </summary>
+        public Task<List<ScanCountInformation>> QueryScanCount(CancellationToken? token = null)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Not offered through the bridge, as QueryCapabilities says.
+        /// </summary>
+        public Task<FaxMemoryInformation> QueryFaxMemoryInformation(CancellationToken? token = null)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Not offered through the bridge, as QueryCapabilities says.
+        /// </summary>
+        public Task<Communication.Command.MIBCommand.SecureFunctionLockMIB.SecureFucntionLockInformation> QuerySecureFunctionLockInformation(CancellationToken? token = null)
+        {
+            throw new NotSupportedException();
+        }
 
         public void Dispose()
         {
@@ -321,16 +353,16 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
                         switch (cartridgeColor)
                         {
                             case 1:
-                                supplyDetailedType = SuppliesDetailedType.Black;
+                                supplyDetailedType = SuppliesDetailedType.BlackInkToner;
                                 break;
                             case 2:
-                                supplyDetailedType = SuppliesDetailedType.Yellow;
+                                supplyDetailedType = SuppliesDetailedType.YellowInkToner;
                                 break;
                             case 3:
-                                supplyDetailedType = SuppliesDetailedType.Magenta;
+                                supplyDetailedType = SuppliesDetailedType.MagentaInkToner;
                                 break;
                             case 4:
-                                supplyDetailedType = SuppliesDetailedType.Cyan;
+                                supplyDetailedType = SuppliesDetailedType.CyanInkToner;
                                 break;
                         }
                     }

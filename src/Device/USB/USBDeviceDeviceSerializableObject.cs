@@ -17,6 +17,19 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
         [DataMember]
         public string Destination { get; set; }
 
+        /// <summary>
+        /// Vendor ("VID_xxxx"), product ("PID_xxxx") and interface of a device opened by WinUSB;
+        /// null vendor for a device opened by its printer name (Destination).
+        /// </summary>
+        [DataMember]
+        public string VenderName { get; set; }
+
+        [DataMember]
+        public string ProductName { get; set; }
+
+        [DataMember]
+        public Guid Guid { get; set; }
+
         [DataMember]
         public DeviceInformation DeviceInformation { get; set; }
 

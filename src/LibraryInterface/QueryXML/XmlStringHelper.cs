@@ -4,7 +4,7 @@ using Norvirex.AppDevKit.Query2.Device.DeviceInfo.Supply;
 using Norvirex.AppDevKit.Query2.Device.StatusInfo;
 using System.Xml.Serialization;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo.SubscInfo;
-using Norvirex.AppDevKit.Query2.ObroNo.CommonData;
+using Norvirex.AppDevKit.Query2.BRDevKitQueryCommonDataLib.CommonData;
 using Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.SecureFunctionLockMIB;
 using System.Linq;
 

@@ -8,6 +8,7 @@ using Norvirex.AppDevKit.Query2.Device.Network;
 using System.Threading;
 using Norvirex.AppDevKit.Query2.Device.USB;
 using Norvirex.AppDevKit.Query2.LibraryInterface.ETC.Diagnosis;
+using Norvirex.AppDevKit.Query2.Device.DeviceInfo.FirmwareInfo;
 
 namespace Norvirex.AppDevKit.Query2.LibraryInterface.Real
 {

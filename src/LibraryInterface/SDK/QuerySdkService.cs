@@ -141,14 +141,14 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.SDK
         {
             try
             {
-                var enumerator  = new ETC.OS.Win.PrinterDriverInformationEnumerator();
+                var enumerator  = new Query2.ETC.OS.Win.PrinterDriverInformationEnumerator();
                 var info        = enumerator.GetWindowsPrinterInformation(printerName);
 
                 if (info == null) throw new QuerySdkServiceException(QuerySDKErrorType.FailedToCommunicate, "");
 
-                return info.Port is ETC.OS.Win.Port.NetworkPort
+                return info.Port is Query2.ETC.OS.Win.Port.NetworkPort
                     ? await CreateQuerySdkServiceByIPAddressAsync(info.Port.Destination, token).ConfigureAwait(false)
-                    : info.Port is ETC.OS.Win.Port.USBPort
+                    : info.Port is Query2.ETC.OS.Win.Port.USBPort
                     ? await CreateQuerySdkServicByPrinterNameForUSBAsync(printerName, token).ConfigureAwait(false)
                     : (QuerySdkService)null;
             }
@@ -192,7 +192,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.SDK
         /// </summary>
         private static  Task<QuerySdkService>   CreateQuerySdkServicByPrinterNameForUSBAsync(QuerySdkDeviceInformation deviceInfo, CancellationToken? token = null)
         {
-            var enumerator  = new ETC.OS.Win.PrinterDriverInformationEnumerator();
+            var enumerator  = new Query2.ETC.OS.Win.PrinterDriverInformationEnumerator();
             var printerName = enumerator.GetPrinterName(
                                                 deviceInfo.ConnectionInfo.VendorID, 
                                                 deviceInfo.ConnectionInfo.ProductID, 

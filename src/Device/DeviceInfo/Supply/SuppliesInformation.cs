@@ -148,6 +148,8 @@ namespace Norvirex.AppDevKit.Query2.Device.DeviceInfo.Supply
         Empty_Warning = 5,      //指定用紙切れ
         Toner_Ended = 6,        //終了間近
         CartridgeError = 7,     //カートリッジ異常 or 用紙引き抜き（手差しトレイの場合のみ）
+        Full = 8,               // scanner part, not yet used up
+        Used = 9,               // scanner part, used up
 
         Offline = 0,
         Unknown = -1,

@@ -8,6 +8,7 @@ using Norvirex.AppDevKit.Discovery;
 using Norvirex.AppDevKit.Query2.ETC.Lock;
 
 using BrConnectionType = Norvirex.AppDevKit.Common.ConnectionType;
+using BrDeviceCategory = Norvirex.AppDevKit.Common.DeviceCategory;
 
 namespace Norvirex.AppDevKit.Query2.LibraryInterface.SDK.SdkDeviceInformation
 {
@@ -141,13 +142,13 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.SDK.SdkDeviceInformation
                 default: return null;
             }
         }
-        private static  QuerySdkDeviceInformation.DeviceCategory?   ToDeviceCategory(this DeviceCategory  category)
+        private static  QuerySdkDeviceInformation.DeviceCategory?   ToDeviceCategory(this BrDeviceCategory  category)
         {
             switch (category)
             {
-                case DeviceCategory.DocumentScanner: return QuerySdkDeviceInformation.DeviceCategory.DocumentScanner;
-                case DeviceCategory.LaserOrLED:      return QuerySdkDeviceInformation.DeviceCategory.LaserOrLED;
-                case DeviceCategory.Inkjet:          return QuerySdkDeviceInformation.DeviceCategory.Inkjet;
+                case BrDeviceCategory.DocumentScanner: return QuerySdkDeviceInformation.DeviceCategory.DocumentScanner;
+                case BrDeviceCategory.LaserOrLED:      return QuerySdkDeviceInformation.DeviceCategory.LaserOrLED;
+                case BrDeviceCategory.Inkjet:          return QuerySdkDeviceInformation.DeviceCategory.Inkjet;
                 default: return null;
             }
         }

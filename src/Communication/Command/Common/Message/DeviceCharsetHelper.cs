@@ -1,8 +1,7 @@
 using System;
 using System.Text;
 using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.DeviceInfo;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.DeviceInfo.Message;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 
 namespace Norvirex.AppDevKit.Query2.Communication.Command.Common.Message
 {

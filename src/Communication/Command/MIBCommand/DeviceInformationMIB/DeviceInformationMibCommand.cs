@@ -14,7 +14,7 @@ using Norvirex.AppDevKit.Query2.Communication.Common.Parser.FunctionCapability;
 using Norvirex.AppDevKit.Query2.Communication.Common.Parser.SupplyMethod;
 using Norvirex.AppDevKit.Query2.Communication.Network.Connection.IF;
 using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.DeviceInfo;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo.Supply;
 using Norvirex.AppDevKit.Query2.ETC.Logger;

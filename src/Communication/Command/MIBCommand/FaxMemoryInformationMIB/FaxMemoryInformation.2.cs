@@ -1,4 +1,3 @@
-using Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.Common.State;
 
 namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FaxMemoryInformationMIB
 {

@@ -2,7 +2,7 @@ using Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.Utility;
 using Norvirex.AppDevKit.Query2.Communication.Common.Factory.Network;
 using Norvirex.AppDevKit.Query2.Communication.Common.Parser.Firmversion;
 using Norvirex.AppDevKit.Query2.Communication.Network.Connection.IF;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo.FirmwareInfo;
 using Norvirex.AppDevKit.Query2.ETC.Logger;
 using System;
@@ -27,7 +27,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FirmVersion
             // Reads up to 32 entries, one request each, starting at index 1.
             foreach (var num in Enumerable.Range(1, 0x20))
             {
-                var oid = new OID_FirmwareVersionBase(start: num);
+                var oid = new OID_FirmwareVersionBase(index: num);
 
                 var versionContents = 
                     await new SingleMibCommand()
@@ -59,7 +59,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FirmVersion
             
             foreach (var num in Enumerable.Range(1, 0x20))
             {
-                var oid = new OID_FirmwareVersionBaseForADS3(start: num);
+                var oid = new OID_FirmwareVersionBaseForADS3(index: num);
 
                 var versionContents = 
                     await new SingleMibCommand()
@@ -119,15 +119,15 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FirmVersion
             var mainInfo = firmVersionInfo.FirmVersions.FirstOrDefault(f => f.FirmID.ToUpper() == "MAIN");
 
             return new FirmwareInformation(
-                model: firmVersionInfo.ModelName,
-                customerType: firmVersionInfo.CType,
+                modelName: firmVersionInfo.ModelName,
+                cType: firmVersionInfo.CType,
                 serialNumber: firmVersionInfo.SerialNumber,
                 spec: firmVersionInfo.Spec,
                 firmVersions: new List<FirmwareVersion>
                 {
                     new FirmwareVersion(
                         firmID: mainInfo.FirmID,
-                        version: mainVersion)
+                        firmVersion: mainVersion)
                 });
         }
 

@@ -1,11 +1,11 @@
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDSetter;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDSetter;
 using System.Threading;
 using System.Threading.Tasks;
 using Norvirex.AppDevKit.Query2.Communication.Network.Connection.IF;
 using Norvirex.AppDevKit.Query2.Communication.Common.Factory.Network;
 using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.SnmpCore;
 using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 
 
 namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.Utility

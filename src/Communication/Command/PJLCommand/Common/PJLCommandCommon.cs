@@ -54,7 +54,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.Common
 
 			// Any non-success transport result is thrown with its code, so callers never parse a
 			// failed reply.
-			if (result.Result != BrCommunicationResult.Success)
+			if (result.Result != BrCommunicationResult.NoError)
 			{
 				throw new PJLCommandException(result.Result);
 			}
@@ -70,7 +70,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.Common
 
 		private void CheckResult(BrCommunicationReceiveResult result)
 		{
-			if (result.Result != BrCommunicationResult.Success)
+			if (result.Result != BrCommunicationResult.NoError)
 			{
 				throw new PJLCommandException(result.Result);
 			}

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.Common;
 using Norvirex.AppDevKit.Query2.Communication.Common.Parser.Firmversion;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 using Norvirex.AppDevKit.Query2.Communication.USB.Connection.IF;
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo.FirmwareInfo;
 using Norvirex.Common.DeviceControl;

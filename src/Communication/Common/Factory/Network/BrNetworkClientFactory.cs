@@ -1,4 +1,3 @@
-using Norvirex.AppDevKit.Query2.Common.DataLibrary;
 using Norvirex.AppDevKit.Query2.Communication.Network.Connection.IF;
 using Norvirex.AppDevKit.Query2.Communication.Network.Connection.Real;
 using System;

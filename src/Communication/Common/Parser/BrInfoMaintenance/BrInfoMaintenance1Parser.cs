@@ -38,7 +38,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Common.Parser.BrInfoMaintenanc
         private static ISupplyStatus GetSupplyStatus(IEnumerable<BrInfoMaintenaceBlockData> dataList, SuppliesBaseInformation baseInfo, bool isEnableDisplyaLifePageCount)
         {
             // Any supply that is not ink or toner is read as a document scanner part.
-            if (baseInfo.Type == Device.DeviceInfo.Supply.SuppliesType.InkToner)
+            if (baseInfo.Type == Device.DeviceInfo.Supply.SuppliesType.Ink_Toner)
             {
                 return GetSupplyStatusInkToner(dataList, baseInfo, isEnableDisplyaLifePageCount);
             }

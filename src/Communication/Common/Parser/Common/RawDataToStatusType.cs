@@ -1,4 +1,4 @@
-using StatusType = Norvirex.AppDevKit.Query2.ObroNo.CommonData.StatusType;
+using StatusType = Norvirex.AppDevKit.Query2.BRDevKitQueryCommonDataLib.CommonData.StatusType;
 
 namespace Norvirex.AppDevKit.Query2.Communication.Common.Parser.Common
 {

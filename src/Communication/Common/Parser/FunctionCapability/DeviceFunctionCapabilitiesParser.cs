@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using DeviceFunctionCapability = Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.FunctionsCapabilities.DeviceFunctionCapability;
+using DeviceFunctionCapability = Norvirex.AppDevKit.Query2.Communication.Common.Parser.FunctionCapability.DeviceFunctionCapability;
 using EnumExtensions = Norvirex.AppDevKit.Query2.ETC.EnumExtension.EnumExtensions;
 using KeyAndValueParser = Norvirex.AppDevKit.Query2.Communication.Common.Parser.Common.KeyAndValueParser;
 

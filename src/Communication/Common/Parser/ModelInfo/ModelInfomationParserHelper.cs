@@ -3,7 +3,7 @@ using System.Linq;
 using BrInfoMaitenace2ID = Norvirex.AppDevKit.Query2.Communication.Common.Parser.BrInfoMaintenance.BrInfoMaitenace2ID;
 using BrInfoMaintenanceToBlockDataParser = Norvirex.AppDevKit.Query2.Communication.Common.Parser.BrInfoMaintenance.BrInfoMaintenanceToBlockDataParser;
 using CommandResponceParseException = Norvirex.AppDevKit.Query2.Communication.Common.Parser.Common.CommandResponceParseException;
-using DeviceType = Norvirex.AppDevKit.Query2.ObroNo.CommonData.DeviceType;
+using DeviceType = Norvirex.AppDevKit.Query2.BRDevKitQueryCommonDataLib.CommonData.DeviceType;
 using ISupplyStatus = Norvirex.AppDevKit.Query2.Device.DeviceInfo.Supply.ISupplyStatus;
 using KeyAndValueParser = Norvirex.AppDevKit.Query2.Communication.Common.Parser.Common.KeyAndValueParser;
 using PaperSupplyStatus = Norvirex.AppDevKit.Query2.Device.DeviceInfo.Supply.PaperSupplyStatus;

@@ -1,4 +1,4 @@
-using Norvirex.AppDevKit.Query2.Communication.USB.Snmp.DeviceInfo;
+using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.DeviceInfo;
 
 namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.DeviceInfo
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDSetter;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDSetter;
 using Norvirex.Common.DeviceControl;
 using Norvirex.AppDevKit.Query2.Communication.Common.Factory.Network;
 using Norvirex.AppDevKit.Query2.Communication.Network.Connection.IF;

@@ -37,7 +37,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.USB.Connection.Real
         {
             var res = _UsbCommunication.Open().ToBrUsbCommunicationResult();
             // Any result other than Success leaves IsOpened unchanged.
-            if(res == BrCommunicationResult.Success)
+            if(res == BrCommunicationResult.NoError)
             {
                 IsOpened = true;
             }

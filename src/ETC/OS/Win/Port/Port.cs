@@ -1,5 +1,3 @@
-using Norvirex.AppDevKit.Network;
-using Norvirex.AppDevKit.USB;
 
 namespace Norvirex.AppDevKit.Query2.ETC.OS.Win.Port
 {

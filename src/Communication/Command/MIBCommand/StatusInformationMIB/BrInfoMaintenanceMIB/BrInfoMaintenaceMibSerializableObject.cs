@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using Norvirex.AppDevKit.Query2.Device.DeviceInfo.Supply;
-using Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 
 namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.StatusInformationMIB.BrInfoMaintenanceMIB {
     /// <summary>

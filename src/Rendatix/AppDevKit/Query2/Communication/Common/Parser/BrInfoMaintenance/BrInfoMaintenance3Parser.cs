@@ -74,7 +74,7 @@ namespace Rendatix.AppDevKit.Query2.Communication.Common.Parser.BrInfoMaintenanc
         {
             // A color with no block, a block with a null value, or a value outside 0 to 4 produces
             // no entry. Empty input therefore gives an empty list, never null.
-            var data = dataList.FindOrNull((int)id, strict: true);
+            var data = dataList.FindOrNull((int)id, isCheckEnableFlag: true);
 
             // 廃消耗品情報が含まれていなかったら何もしない
             if (data == null || data.Value == null) return null;
