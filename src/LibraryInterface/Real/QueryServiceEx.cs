@@ -73,7 +73,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.Real
             {
                 // A fresh client factory is built with the communication timeout that was saved
                 // with the device.
-                var content = SerializableObject.DeserializeFrom<NetworkDeviceDeviceSerializableObject>(data);
+                var content = SerializableObject.DeserializeFrom<NetworkDeviceDeviceSerializableObject>(data.ExtraData);
 
                 return new QueryServiceEx(
                     NetworkDeviceCreater.Create(new BrNetworkClientFactory(content.CommunicationTimeout), content)
@@ -81,7 +81,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.Real
             }
             else if(data.DeviceClassName == typeof(USBDevice).Name)
             {
-                var content = SerializableObject.DeserializeFrom<USBDeviceDeviceSerializableObject>(data);
+                var content = SerializableObject.DeserializeFrom<USBDeviceDeviceSerializableObject>(data.ExtraData);
 
                 return new QueryServiceEx(USBDeviceCreater.Create(content));
             }

@@ -18,7 +18,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.SyncDeviceD
     {
         public async Task<DateTime?> QueryAsync(IBrNetworkClientFactory factory, IBrIPAddress ipAddress, CancellationToken? token = null)
         {
-            var mib = new OID_HrSystemDate();
+            var mib = new Network.Snmp.MIB.BrOIDs.OID_HrSystemDate();
             var date = await new SingleMibCommand().SendAsync(factory, ipAddress, (ByteArraysMIBQueryObject)mib, token).ConfigureAwait(false);
             return ConvertToDateTime(date);
         }
