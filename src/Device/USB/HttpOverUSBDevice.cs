@@ -384,12 +384,13 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
                         break;
                     }
 
-                    var supplyDetailedType = String2SupplyDetailedType.Change(detailedTypeString);
+                    var supplyDetailedType = String2SupplyDetailedType.Change(ConvertUTF8StringFromHEXString(detailedTypeString));
                     // Adds null when no cartridge matched this colorant, so the cache can hold
                     // null entries.
                     _orderList.Add(_SupplyList.FirstOrDefault(
                         s => { return s.DetailedType == supplyDetailedType; }));
                 }
+                _orderList.RemoveAll(s => s == null);
             }
 
             // Levels are parsed only when the reply has exactly one value per requested MIB.

@@ -83,7 +83,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.FirmVersion
 						isLoop = false;
 						break;
 					}
-					results.Add(rawData);
+					results.Add(System.Text.Encoding.UTF8.GetString(Convert.FromHexString(rawData)));
 				}
 
 				if (!isLoop)
