@@ -31,9 +31,11 @@ namespace Query2.Tests
             return report.Value.Deserialize<T>();
         }
 
+        internal const string StandInToners = "Black Ink/Toner No Error 80/100, Cyan Ink/Toner Near Empty/Warning 12/100, Magenta Ink/Toner No Error 70/100, Yellow Ink/Toner No Error 60/100";
+
         internal static string Toners(DeviceStatusInformationXml status)
         {
-            return string.Join(", ", status.Supplies.SupplyStatus.Where(s => s.SupplyModelNumber != null)
+            return string.Join(", ", status.Supplies.SupplyStatus.Where(s => s.SupplyType?.String?.EndsWith("Ink/Toner") == true)
                 .Select(s => $"{s.SupplyType.String} {s.SupplyStatusType.String} {s.CurrentNum}/{s.MaxNum}"));
         }
 
@@ -43,7 +45,7 @@ namespace Query2.Tests
             using var service = await CreateAsync(Devices.Full);
             var status = await ReportAsync<DeviceStatusInformationXml>(service, QueryParam.GetStatus);
             Assert.Equal(("10001", "READY", "Ready"), (status.StatusCode, status.StatusMessage, status.StatusType.String));
-            Assert.Equal("Black Ready 80/100, Cyan NearEmpty 12/100, Magenta Ready 70/100, Yellow Ready 60/100", Toners(status));
+            Assert.Equal(StandInToners, Toners(status));
             Assert.Equal(new[] { "Scan", "Copy" }, status.SecureFunctionLock.LockedFunctions.Functions);
         }
 
@@ -108,7 +110,7 @@ namespace Query2.Tests
             Assert.Equal(service.SupportParams, restored.SupportParams);
             var status = await ReportAsync<DeviceStatusInformationXml>(restored, QueryParam.GetStatus);
             Assert.Equal(("10001", "READY"), (status.StatusCode, status.StatusMessage));
-            Assert.Equal(4, status.Supplies.SupplyStatus.Count(s => s.SupplyModelNumber != null));
+            Assert.Equal(StandInToners, Toners(status));
         }
 
         [Fact]
@@ -142,7 +144,7 @@ namespace Query2.Tests
                 Assert.Equal("Ready", (await ReportAsync<DeviceStatusInformationXml>(created.Value, QueryParam.GetStatus)).StatusMessage);
             }
 
-            Assert.Throws<NotSupportedException>(() => { QueryServiceEx.CreateServiceAsync(UsbDevice(DeviceCategory.Inkjet)); });
+            Assert.IsType<NotSupportedException>(Record.Exception(() => QueryServiceEx.CreateServiceAsync(UsbDevice(DeviceCategory.Inkjet)).Wait()));
         }
 
         internal static DeviceInfo UsbDevice(DeviceCategory category)

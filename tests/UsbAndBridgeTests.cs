@@ -33,7 +33,7 @@ namespace Query2.Tests
                 Assert.Equal(new[] { QueryParam.GetStatus, QueryParam.GetFirmwareInfo }, service.SupportParams);
                 var status = await QueryServiceExTests.ReportAsync<DeviceStatusInformationXml>(service, QueryParam.GetStatus);
                 Assert.Equal(("10001", "READY", "Ready"), (status.StatusCode, status.StatusMessage, status.StatusType.String));
-                Assert.Equal("Black Ready 80/100, Cyan NearEmpty 12/100, Magenta Ready 70/100, Yellow Ready 60/100", QueryServiceExTests.Toners(status));
+                Assert.Equal(QueryServiceExTests.StandInToners, QueryServiceExTests.Toners(status));
                 var firmware = await QueryServiceExTests.ReportAsync<FirmwareInformationXml>(service, QueryParam.GetFirmwareInfo);
                 Assert.Equal(new[] { "MAIN=Z1.23", "SUB1=1.05" }, firmware.FirmVersions.FirmVersion.Select(f => f.FirmID + "=" + f.Version));
                 Assert.Equal(QueryState.ErrorUnavaliableFunction, (await service.QueryDeviceInformationXmlAsync(QueryParam.GetScanCount)).Result);
@@ -96,7 +96,7 @@ namespace Query2.Tests
             using var service = created.Value;
             var status = await QueryServiceExTests.ReportAsync<DeviceStatusInformationXml>(service, QueryParam.GetStatus);
             Assert.Equal(("10001", "READY", "Ready"), (status.StatusCode, status.StatusMessage, status.StatusType.String));
-            Assert.Equal("Black Ready 80/100, Cyan NearEmpty 12/100, Magenta Ready 70/100, Yellow Ready 60/100", QueryServiceExTests.Toners(status));
+            Assert.Equal(QueryServiceExTests.StandInToners, QueryServiceExTests.Toners(status));
             var firmware = await QueryServiceExTests.ReportAsync<FirmwareInformationXml>(service, QueryParam.GetFirmwareInfo);
             Assert.Equal(new[] { "MAIN=Z1.23", "SUB1=1.05" }, firmware.FirmVersions.FirmVersion.Select(f => f.FirmID + "=" + f.Version));
 
