@@ -37,9 +37,11 @@ namespace Norvirex.Common.DeviceControl
                     {
                         return ((IEnumerable<(BrMIB mib, string hexString)>)results, HttpStatusCode.BadGateway);
                     }
-                    foreach (var mib in mibs)
+                    foreach (var (mib, requestId) in mibs.Select((m, i) => (m, i)))
                     {
-                        var request = new BrSnmpRequest(BrAsn1ProtocolDataUnit.Function.Get, 0, 1, "public");
+                        // Each request has its own id, so a late reply to an earlier try is not
+                        // taken for this one.
+                        var request = new BrSnmpRequest(BrAsn1ProtocolDataUnit.Function.Get, requestId, 1, "public");
                         request.AddVarbind(mib);
                         var result = client.RequestGet(request, TimeoutMilliseconds, TryCount);
                         if (result.State == BrSnmpResult.SnmpState.NoResponse)
