@@ -18,7 +18,16 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.Common.Message
         [DataMember]
         public DeviceType DeviceType { get; set; }
 
-        [DataMember]
         public CultureInfo CultureInfo { get; set; }
+
+        /// <summary>
+        /// The culture is saved by its name, since CultureInfo is no data contract.
+        /// </summary>
+        [DataMember]
+        private string CultureName
+        {
+            get => CultureInfo?.Name;
+            set => CultureInfo = value == null ? null : new CultureInfo(value);
+        }
     }
 }

@@ -23,6 +23,16 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.Common.Message
     public class StringConverter
     {
         /// <summary>
+        /// Shift_JIS, ISO-8859-x and code page 1252 come from the code-pages provider, which .NET
+        /// only offers once it is registered; every device text is decoded here, so it is
+        /// registered here.
+        /// </summary>
+        static StringConverter()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        /// <summary>
         /// Indexed by byte minus 0xA0. It must keep exactly 96 entries so every byte from 0xA0 to
         /// 0xFF has a slot; a shorter table throws IndexOutOfRangeException. The entries are
         /// Windows-1252 byte codes.

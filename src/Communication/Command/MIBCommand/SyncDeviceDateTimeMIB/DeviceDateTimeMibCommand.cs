@@ -33,7 +33,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.SyncDeviceD
         /// </summary>
         private DateTime? ConvertToDateTime(byte[] resoponseData)
         {
-            if(resoponseData.Count() < 5)
+            if(resoponseData == null || resoponseData.Count() < 5)
             {
                 return null;
             }
