@@ -235,6 +235,15 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
                 }
                 return false;
             }
+
+            /// <summary>
+            /// The raw result of the last evaluation, or null when the query has not been
+            /// evaluated.
+            /// </summary>
+            public BrSnmpResult GetSnmpResult()
+            {
+                return mResult;
+            }
         }
 
         // 文字列型のMIB
@@ -1978,6 +1987,53 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
                 OidType = PredefinedOidType.OID_BrInfoSupplyType;
             }
         }
+
+        // Usage-log (BOC) reporting. The four numbers below (scalars 91 to 94 under
+        // 1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5) are the project's own choice; no source here gives them.
+
+        // Reads OID_BOCSupport: 1 when the device can report usage logs
+        public class OID_BOCSupport : IntegerMIBQueryObject
+        {
+            public OID_BOCSupport()
+                : base(MIBQueryType.Scalar,
+                "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.91")
+            {
+                OidType = PredefinedOidType.OID_BOCSupport;
+            }
+        }
+
+        // Reads OID_BOCEnable: usage-log reporting switch (1 on, 0 off)
+        public class OID_BOCEnable : IntegerMIBQueryObject
+        {
+            public OID_BOCEnable()
+                : base(MIBQueryType.Scalar,
+                "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.92")
+            {
+                OidType = PredefinedOidType.OID_BOCEnable;
+            }
+        }
+
+        // Reads OID_BOCOPEEnable: the OPE usage-log switch (1 on, 0 off)
+        public class OID_BOCOPEEnable : IntegerMIBQueryObject
+        {
+            public OID_BOCOPEEnable()
+                : base(MIBQueryType.Scalar,
+                "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.93")
+            {
+                OidType = PredefinedOidType.OID_BOCOPEEnable;
+            }
+        }
+
+        // Reads OID_BrMySoraClientEnable: reporting client switch (1 on, 0 off)
+        public class OID_BrMySoraClientEnable : IntegerMIBQueryObject
+        {
+            public OID_BrMySoraClientEnable()
+                : base(MIBQueryType.Scalar,
+                "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.94")
+            {
+                OidType = PredefinedOidType.OID_BrMySoraClientEnable;
+            }
+        }
         
         public class OID_HrSystemDate : ByteArraysMIBQueryObject
         {
@@ -2098,6 +2154,10 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
             OID_BrFuncCapability,
             OID_HrSystemDate,
             OID_BrInfoSubscCapability,
+            OID_BOCSupport,
+            OID_BOCEnable,
+            OID_BOCOPEEnable,
+            OID_BrMySoraClientEnable,
         };
     }
 }

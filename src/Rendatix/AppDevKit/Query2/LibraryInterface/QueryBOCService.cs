@@ -1,6 +1,6 @@
 using Norvirex.AppDevKit.Common;
 using Norvirex.Common.DeviceControl;
-using static Norvirex.Common.DeviceControl.BrOID;
+using static Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 using Norvirex.Connection.Network;
 using Norvirex.DataControl;
 using System;
@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using BrOID = Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB.BrOIDs;
 
 namespace Rendatix.AppDevKit.Query2.LibraryInterface
 {
