@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Norvirex.AppDevKit.Common;
 using Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.Common;
 using Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.DiagnosisPJL;
 using Norvirex.AppDevKit.Query2.Communication.Common.Parser.Common;
@@ -43,11 +44,13 @@ namespace Query2.Tests
         }
 
         [Fact]
-        public async Task SavedServiceWithLocalMessagesKeepsItsCulture()
+        public async Task ServiceSavedAsXmlWithLocalMessagesIsRestoredInItsCulture()
         {
             var created = await QueryServiceEx.CreateServiceAsync(Devices.Basic, new CultureInfo("ja-JP"));
             using var service = created.Value;
-            using var restored = QueryServiceEx.RestoreService(((QueryServiceEx)service).GetQueryCapabilities());
+            var saved = SerializableObject.SerializeToXmlString(((QueryServiceEx)service).GetQueryCapabilities().GetSerializableObject());
+            var capabilities = new QueryCapabilities { SerializedData = SerializableObject.DeserializeFrom<QuerySerializableObject>(saved) };
+            using var restored = QueryServiceEx.RestoreService(capabilities);
             var status = await QueryServiceExTests.ReportAsync<DeviceStatusInformationXml>(restored, QueryParam.GetStatus);
             Assert.Equal("印刷できます", status.StatusMessage);
         }

@@ -6,6 +6,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface
     /// <summary>
     /// Serializable data for the instance type.
     /// </summary>
+    [DataContract]
     internal class QuerySerializableObject : AppDevKit.Common.SerializableObject
     {
         /// Version of the data format
