@@ -39,15 +39,17 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.SDK.SdkDeviceInformation
         }
         public  async Task StopAsync()
         {
-            // Stop is signalled before waiting for the lock. The previous run is then awaited, so
-            // the method returns only after it has ended.
-            _Discovery.Stop();
+            // Stop is signalled once the lock is held, so it also ends a run that a pending
+            // StartAsync starts. The previous run is then awaited, so the method returns only after
+            // it has ended; it is forgotten first, so a run that failed is not awaited again.
             using (await _AsyncLock.LockAsync().ConfigureAwait(false))
             {
-                if (_DiscoveryTask != null)
+                _Discovery.Stop();
+                var discoveryTask   = _DiscoveryTask;
+                _DiscoveryTask      = null;
+                if (discoveryTask != null)
                 {
-                    await _DiscoveryTask.ConfigureAwait(false);
-                    _DiscoveryTask = null;
+                    await discoveryTask.ConfigureAwait(false);
                 }
             }
         }
