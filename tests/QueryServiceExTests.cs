@@ -47,6 +47,8 @@ namespace Query2.Tests
             Assert.Equal(("10001", "READY", "Ready"), (status.StatusCode, status.StatusMessage, status.StatusType.String));
             Assert.Equal(StandInToners, Toners(status));
             Assert.Equal(new[] { "Scan", "Copy" }, status.SecureFunctionLock.LockedFunctions.Functions);
+            var subscription = status.SubscInformation;
+            Assert.Equal("On On Off On Off", $"{subscription.InSubscriptionMode} {subscription.ShouldDisplayInkLow} {subscription.ShouldDisplaySupplyEcomSite} {subscription.ShouldDisplayLifePageStatus} {subscription.ShouldDisplayLifePageAnnotation}");
         }
 
         [Fact]
