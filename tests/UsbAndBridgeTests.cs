@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Norvirex.AppDevKit.Query2.LibraryInterface;
 using Norvirex.AppDevKit.Query2.LibraryInterface.QueryXML;
@@ -81,7 +82,8 @@ namespace Query2.Tests
                 Assert.Equal(("QX-100", Devices.Serial, "Z1.23", "0001"), (diagnosis.ModelName, diagnosis.Serial, diagnosis.FirmVersion, diagnosis.Country));
                 Assert.True(await printer.SetCurrentTime());
             }
-            Assert.NotNull(_Devices.FullModel.GetPjlDefault("DATETIMEOPT"));
+            // The clock command needs no reply, so the stand-in may still be reading it.
+            Assert.True(SpinWait.SpinUntil(() => _Devices.FullModel.GetPjlDefault("DATETIMEOPT") != null, TimeSpan.FromSeconds(5)));
             using (var scanner = SimpleQueryService.CreateServiceForWinUsbDevice(Devices.Vid, Devices.Pid))
             {
                 Assert.Equal(Devices.Serial, (await scanner.QueryFirmwareInformation()).SerialNumber);
