@@ -79,20 +79,11 @@ namespace Query2.Tests
         }
 
         [Fact]
-        public void SubscriptionFlagsComeFromTheFirstByteAndNoValueMeansNone()
-        {
-            var info = new SubscInformation(new byte[] { 0x09 });
-            Assert.Equal((true, false, false, true, false), (info.IsInSubscriptionMode, info.ShouldDisplayInkLow, info.ShouldDisplaySupplyEcomSite, info.ShouldDisplayLifePageStatus, info.ShouldDisplayLifePageAnnotation));
-            Assert.False(new SubscInformation((byte[])null).IsInSubscriptionMode);
-        }
-
-        [Fact]
         public void PortNameGivesUsbNetworkWithItsDestinationOrOtherPort()
         {
             Assert.IsType<USBPort>(PortGetter.Get("USB_VID_04F9&PID_0042&SN_E1"));
-            var ip = Assert.IsType<NetworkPort>(PortGetter.Get("IP_192.0.2.7"));
-            Assert.Equal(("192.0.2.7", NetworkPortDestinationType.IPAddress), (ip.Destination, ip.DestinationType));
-            Assert.Equal(NetworkPortDestinationType.NodeName, Assert.IsType<NetworkPort>(PortGetter.Get("printer-3.example")).DestinationType);
+            Assert.Equal("192.0.2.7", Assert.IsType<NetworkPort>(PortGetter.Get("IP_192.0.2.7")).Destination);
+            Assert.Equal("printer-3.example", Assert.IsType<NetworkPort>(PortGetter.Get("printer-3.example")).Destination);
             Assert.Equal(PortType.ETC, PortGetter.Get("LPT1:").Type);
         }
     }

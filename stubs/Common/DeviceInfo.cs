@@ -23,7 +23,6 @@ namespace Norvirex.AppDevKit.Common
     {
         Print,
         Scan,
-        Fax,
         USBDeviceViaMFPBridge,
         OWDR,
     }

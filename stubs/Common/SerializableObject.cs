@@ -21,18 +21,11 @@ namespace Norvirex.AppDevKit.Common
         }
 
         /// <summary>
-        /// Creates an object with the version of its data format.
+        /// Creates an object with the version of its data format (not kept by this stand-in).
         /// </summary>
         public SerializableObject(int version)
         {
-            Version = version;
         }
-
-        /// <summary>
-        /// Version of the data format.
-        /// </summary>
-        [DataMember]
-        public int Version { get; set; }
 
         /// <summary>
         /// Serializes an object, by its run-time type, to a DataContract XML string.

@@ -98,14 +98,6 @@ namespace Norvirex.Common.DeviceControl
         {
             writer.WriteInteger(_value);
         }
-
-        /// <summary>
-        /// The number as text.
-        /// </summary>
-        public override string ToString()
-        {
-            return _value.ToString();
-        }
     }
 
     /// <summary>
@@ -169,14 +161,6 @@ namespace Norvirex.Common.DeviceControl
         {
             writer.WriteOctetString(_value);
         }
-
-        /// <summary>
-        /// The bytes decoded as UTF-8.
-        /// </summary>
-        public override string ToString()
-        {
-            return GetStringValue();
-        }
     }
 
     /// <summary>
@@ -214,14 +198,6 @@ namespace Norvirex.Common.DeviceControl
         internal override void Write(AsnWriter writer)
         {
             writer.WriteEncodedValue(_encoded);
-        }
-
-        /// <summary>
-        /// The encoded element in hex.
-        /// </summary>
-        public override string ToString()
-        {
-            return Convert.ToHexString(_encoded);
         }
     }
 }

@@ -18,11 +18,6 @@ namespace Norvirex.Common.DeviceControl
             Get = 0xA0,
 
             /// <summary>
-            /// GetNextRequest (tag 0xA1).
-            /// </summary>
-            GetNext = 0xA1,
-
-            /// <summary>
             /// Response, also called GetResponse (tag 0xA2).
             /// </summary>
             Response = 0xA2,

@@ -51,13 +51,5 @@ namespace Norvirex.Common.DeviceControl
         {
             return StringComparer.Ordinal.GetHashCode(Dotted);
         }
-
-        /// <summary>
-        /// The dotted OID text.
-        /// </summary>
-        public override string ToString()
-        {
-            return Dotted;
-        }
     }
 }

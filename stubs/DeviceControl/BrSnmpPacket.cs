@@ -21,22 +21,7 @@ namespace Norvirex.Common.DeviceControl
             NoError = 0,
             TooBig = 1,
             NoSuchName = 2,
-            BadValue = 3,
-            ReadOnly = 4,
-            GenErr = 5,
-            NoAccess = 6,
-            WrongType = 7,
-            WrongLength = 8,
-            WrongEncoding = 9,
-            WrongValue = 10,
             NoCreation = 11,
-            InconsistentValue = 12,
-            ResourceUnavailable = 13,
-            CommitFailed = 14,
-            UndoFailed = 15,
-            AuthorizationError = 16,
-            NotWritable = 17,
-            InconsistentName = 18,
         }
 
         private readonly bool _parsed;
@@ -180,7 +165,7 @@ namespace Norvirex.Common.DeviceControl
         }
 
         /// <summary>
-        /// True when the datagram parsed and holds a request PDU (Get, GetNext or Set).
+        /// True when the datagram parsed and holds a request PDU (Get or Set).
         /// </summary>
         public bool IsRequestPacket()
         {
@@ -193,14 +178,6 @@ namespace Norvirex.Common.DeviceControl
         public SnmpPacketError GetError()
         {
             return (SnmpPacketError)_errorStatus;
-        }
-
-        /// <summary>
-        /// The error-index (1-based varbind position, 0 when none).
-        /// </summary>
-        public int GetErrorIndex()
-        {
-            return _errorIndex;
         }
 
         /// <summary>

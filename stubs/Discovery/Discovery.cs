@@ -86,7 +86,6 @@ namespace Norvirex.AppDevKit.Discovery
         private const int SnmpTryCount = 2;
 
         private const string OID_ModelName = "1.3.6.1.2.1.25.3.2.1.3.1";
-        private const string OID_FirmwareRowBase = "1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.";
         private const string OID_SerialNumber = "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.1.0";
         private const string OID_PrintEngineType = "1.3.6.1.2.1.43.10.2.1.2.1.1";
         private const string OID_ScanSupport = "1.3.6.1.4.1.2435.2.3.9.2.101.3.11.1.0";
@@ -202,7 +201,7 @@ namespace Norvirex.AppDevKit.Discovery
 
                 DeviceInfo device = new DeviceInfo
                 {
-                    ModelName = GetString(model) ?? GetFirmwareModel(client),
+                    ModelName = GetString(model),
                     SerialNumber = GetString(Get(client, OID_SerialNumber)),
                     Category = ToCategory(engineType, scan),
                 };
@@ -236,26 +235,6 @@ namespace Norvirex.AppDevKit.Discovery
                     return scan ? DeviceCategory.DocumentScanner : DeviceCategory.Unknown;
                 default:
                     return DeviceCategory.Unknown;
-            }
-        }
-
-        /// <summary>
-        /// The model from the firmware rows (MODEL="..."), read up to the first row missing.
-        /// </summary>
-        private static string GetFirmwareModel(BrNetworkSnmpClient client)
-        {
-            const string prefix = "MODEL=";
-            for (int row = 1; ; row++)
-            {
-                string text = GetString(Get(client, OID_FirmwareRowBase + row));
-                if (text == null)
-                {
-                    return null;
-                }
-                if (text.StartsWith(prefix, StringComparison.Ordinal))
-                {
-                    return text.Substring(prefix.Length).Trim('"');
-                }
             }
         }
 

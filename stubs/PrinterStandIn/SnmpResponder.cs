@@ -5,8 +5,8 @@ using Norvirex.Common.DeviceControl;
 namespace Norvirex.StandIn
 {
     /// <summary>
-    /// Answers SNMPv1/v2c requests from the stand-in's OID values. Get is allowed with community
-    /// "public" (or the read-write "internal"); Set only with "internal" and it stores the values.
+    /// Answers SNMPv1/v2c Get and Set requests from the stand-in's OID values, whatever their
+    /// community; Set stores the values.
     /// </summary>
     internal class SnmpResponder
     {
@@ -14,9 +14,6 @@ namespace Norvirex.StandIn
         /// Largest reply sent; the library reads replies into a 1024-byte buffer.
         /// </summary>
         private const int MAX_REPLY = 1023;
-
-        private const string READ_COMMUNITY = "public";
-        private const string WRITE_COMMUNITY = "internal";
 
         private readonly Dictionary<BrMIB, BrAsn1Node> _values;
         private readonly object _lock = new object();
@@ -39,48 +36,27 @@ namespace Norvirex.StandIn
             }
 
             List<KeyValuePair<BrMIB, BrAsn1Node>> varbinds = request.GetResults();
-            BrAsn1ProtocolDataUnit.Function function = request.GetFunction();
-            string community = request.GetCommunity();
-            bool isSet = function == BrAsn1ProtocolDataUnit.Function.SetRequest;
-            bool allowed = isSet
-                ? community == WRITE_COMMUNITY
-                : community == READ_COMMUNITY || community == WRITE_COMMUNITY;
-
             BrSnmpPacket.SnmpPacketError error = BrSnmpPacket.SnmpPacketError.NoError;
-            int errorIndex = 0;
             List<KeyValuePair<BrMIB, BrAsn1Node>> answer = varbinds;
-            if (!allowed)
+            int errorIndex;
+            lock (_lock)
             {
-                // A real agent drops such a request; the stand-in answers so a caller never waits.
-                error = request.GetVersion() == 0
-                    ? BrSnmpPacket.SnmpPacketError.GenErr
-                    : BrSnmpPacket.SnmpPacketError.NoAccess;
-            }
-            else if (function == BrAsn1ProtocolDataUnit.Function.GetNext)
-            {
-                error = BrSnmpPacket.SnmpPacketError.GenErr;
-            }
-            else
-            {
-                lock (_lock)
+                errorIndex = varbinds.FindIndex(varbind => !_values.ContainsKey(varbind.Key)) + 1;
+                if (errorIndex > 0)
                 {
-                    errorIndex = varbinds.FindIndex(varbind => !_values.ContainsKey(varbind.Key)) + 1;
-                    if (errorIndex > 0)
+                    error = BrSnmpPacket.SnmpPacketError.NoSuchName;
+                }
+                else if (request.GetFunction() == BrAsn1ProtocolDataUnit.Function.SetRequest)
+                {
+                    foreach (KeyValuePair<BrMIB, BrAsn1Node> varbind in varbinds)
                     {
-                        error = BrSnmpPacket.SnmpPacketError.NoSuchName;
+                        _values[varbind.Key] = varbind.Value;
                     }
-                    else if (isSet)
-                    {
-                        foreach (KeyValuePair<BrMIB, BrAsn1Node> varbind in varbinds)
-                        {
-                            _values[varbind.Key] = varbind.Value;
-                        }
-                    }
-                    else
-                    {
-                        answer = varbinds.ConvertAll(
-                            varbind => new KeyValuePair<BrMIB, BrAsn1Node>(varbind.Key, _values[varbind.Key]));
-                    }
+                }
+                else
+                {
+                    answer = varbinds.ConvertAll(
+                        varbind => new KeyValuePair<BrMIB, BrAsn1Node>(varbind.Key, _values[varbind.Key]));
                 }
             }
 

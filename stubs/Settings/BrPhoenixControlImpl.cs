@@ -39,18 +39,16 @@ namespace Norvirex.DataControl
         private const string WRITE_COMMUNITY = "internal";
 
         private readonly IBrSerioControlConfig _config;
-        private readonly bool _secure;
 
         /// <summary>
         /// Creates the writer.
         /// </summary>
         /// <param name="config">connection settings; the node name is the device's IP address</param>
         /// <param name="secure">whether the settings interface is reached over a secured channel
-        /// (kept; the stand-in's SNMP path has no such choice)</param>
+        /// (not used; the stand-in's SNMP path has no such choice)</param>
         public BrPhoenixControlImpl(IBrSerioControlConfig config, bool secure)
         {
             _config = config;
-            _secure = secure;
         }
 
         /// <summary>

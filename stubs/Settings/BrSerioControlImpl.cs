@@ -39,8 +39,6 @@ namespace Norvirex.Connection.Network
         public class Config : IBrSerioControlConfig
         {
             private string _nodeName;
-            private string _username;
-            private string _password;
 
             /// <summary>
             /// Sets the device's address.
@@ -51,19 +49,17 @@ namespace Norvirex.Connection.Network
             }
 
             /// <summary>
-            /// Sets the user name (kept; the stand-in's SNMP path does not use it).
+            /// Sets the user name (not used; the stand-in's SNMP path has no sign-in).
             /// </summary>
             public void setUsername(string username)
             {
-                _username = username;
             }
 
             /// <summary>
-            /// Sets the password (kept; the stand-in's SNMP path does not use it).
+            /// Sets the password (not used; the stand-in's SNMP path has no sign-in).
             /// </summary>
             public void setPassword(string password)
             {
-                _password = password;
             }
 
             /// <summary>

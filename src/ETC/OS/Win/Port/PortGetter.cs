@@ -41,12 +41,9 @@ namespace Norvirex.AppDevKit.Query2.ETC.OS.Win.Port
     /// </summary>
     public class NetworkPort : WindowsPort
     {
-        public NetworkPort(string name, string destination, NetworkPortDestinationType destinationType) : base(name, PortType.NET, destination)
+        public NetworkPort(string name, string destination) : base(name, PortType.NET, destination)
         {
-            DestinationType = destinationType;
         }
-
-        public NetworkPortDestinationType DestinationType { get; }
     }
 
     /// <summary>
@@ -70,15 +67,12 @@ namespace Norvirex.AppDevKit.Query2.ETC.OS.Win.Port
             }
 
             var destination = portName.StartsWith(IPPortPrefix, StringComparison.OrdinalIgnoreCase) ? portName.Substring(IPPortPrefix.Length) : portName;
-            if (IPAddress.TryParse(destination, out _))
+            if (IPAddress.TryParse(destination, out _)
+                || (destination.Length > 0 && destination.All(c => char.IsLetterOrDigit(c) || c == '-' || c == '.')
+                    && !destination.StartsWith("LPT", StringComparison.OrdinalIgnoreCase)
+                    && !destination.StartsWith("COM", StringComparison.OrdinalIgnoreCase)))
             {
-                return new NetworkPort(portName, destination, NetworkPortDestinationType.IPAddress);
-            }
-            if (destination.Length > 0 && destination.All(c => char.IsLetterOrDigit(c) || c == '-' || c == '.')
-                && !destination.StartsWith("LPT", StringComparison.OrdinalIgnoreCase)
-                && !destination.StartsWith("COM", StringComparison.OrdinalIgnoreCase))
-            {
-                return new NetworkPort(portName, destination, NetworkPortDestinationType.NodeName);
+                return new NetworkPort(portName, destination);
             }
             return new WindowsPort(portName, PortType.ETC, null);
         }
