@@ -9,7 +9,7 @@ using Xunit;
 namespace Query2.Tests
 {
     /// <summary>
-    /// Job 16: device discovery.
+    /// Job 16: device discovery, on the network and USB.
     /// </summary>
     [Collection("devices")]
     public class DiscoveryTests
@@ -17,7 +17,7 @@ namespace Query2.Tests
         private const string AddressesSetting = "QUERY2_DISCOVERY_ADDRESSES";
 
         [Fact]
-        public async Task NetworkSearchReportsTheAnsweringDeviceOnceAndNothingAfterStop()
+        public async Task SearchReportsEachAnsweringDeviceOnceAndNothingAfterStop()
         {
             var previous = Environment.GetEnvironmentVariable(AddressesSetting);
             Environment.SetEnvironmentVariable(AddressesSetting, $"{Devices.Silent}, {Devices.Full}");
@@ -40,6 +40,21 @@ namespace Query2.Tests
                 Assert.Equal(QuerySdkDeviceInformation.DeviceCategory.LaserOrLED, device.Category);
                 Assert.Equal(new[] { QuerySdkDeviceInformation.SupportFunction.Print, QuerySdkDeviceInformation.SupportFunction.Scan },
                     device.SupportedFunctions.ToArray());
+
+                // A search over both: the network device, then the attached USB printer, once each.
+                Environment.SetEnvironmentVariable(AddressesSetting, Devices.Full);
+                found.Clear();
+                var both = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+                await discovery.StartAsync(device => { found.Enqueue(device); if (found.Count == 2) both.TrySetResult(true); },
+                    new List<ConnectionType> { ConnectionType.IPv4Network, ConnectionType.USB });
+                await both.Task.WaitAsync(TimeSpan.FromSeconds(10));
+                await Task.Delay(1500);
+                await discovery.StopAsync();
+
+                Assert.Equal(2, found.Count);
+                var usb = found.Last();
+                Assert.Equal((ConnectionType.USB, Devices.Vid, Devices.Pid, null), (usb.ConnectionInfo.Interface, usb.ConnectionInfo.VendorID, usb.ConnectionInfo.ProductID, usb.ConnectionInfo.IPAddress));
+                Assert.Equal(("Norvirex QX-100", Devices.Serial), (usb.ModelName, usb.SerialNumber));
             }
             finally
             {

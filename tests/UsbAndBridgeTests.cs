@@ -26,6 +26,7 @@ namespace Query2.Tests
         [Fact]
         public async Task UsbPrinterByNameReportsStatusAndFirmwareOnlyAndIsRestored()
         {
+            Assert.Equal(QueryState.ErrorOthers, (await QueryServiceEx.CreateServiceForUsbDeviceAsync("No Such Printer")).Result);
             var created = await QueryServiceEx.CreateServiceForUsbDeviceAsync(Devices.UsbPrinter);
             Assert.Equal(QueryState.Success, created.Result);
             QueryCapabilities capabilities;
@@ -49,6 +50,7 @@ namespace Query2.Tests
         [Fact]
         public async Task UsbScannerReportsItsCodeWithTheLocalMessage()
         {
+            Assert.Equal(QueryState.ErrorOthers, (await QueryServiceEx.CreateServiceForUsbScannerDeviceAsync(0x1111, 0x2222)).Result);
             var created = await QueryServiceEx.CreateServiceForUsbScannerDeviceAsync(Devices.Vid, Devices.Pid);
             Assert.Equal(QueryState.Success, created.Result);
             using var service = created.Value;

@@ -7,7 +7,11 @@
 // reports each address that answers, once per search. An address that gives no answer (500 ms, two
 // tries) is not reported. The setting is read at each Start.
 //
-// USB devices cannot be enumerated here, so a USB search finds no device.
+// A USB search reports each attached USB device once: those on the USB ports of the Windows
+// printers' settings file (stubs/Win32, QUERY2_PRINTERS_FILE), with the vendor ID, product ID and
+// serial number of the port. Its model name, category and functions are asked as on the network, of
+// the device at the USB link's address (stubs/Usb, QUERY2_USB_DEVICE_ADDRESS); a device that does not
+// answer is not reported.
 
 using System;
 using System.Collections.Generic;
@@ -16,8 +20,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using brml04Wrapper;
 using Norvirex.AppDevKit.Common;
 using Norvirex.Common.DeviceControl;
+using Norvirex.Platform.Win32;
 
 namespace Norvirex.AppDevKit.Discovery
 {
@@ -111,7 +117,7 @@ namespace Norvirex.AppDevKit.Discovery
         /// <param name="condition">the interfaces to search on</param>
         /// <param name="callback">receives each device found</param>
         /// <param name="reserved">passed as false by the caller; this stand-in does not use it</param>
-        /// <returns>a task that ends when every address has been asked or the search is stopped; an
+        /// <returns>a task that ends when every address and USB device has been asked or the search is stopped; an
         /// exception thrown by the callback ends the search and the task with it</returns>
         public Task Start(DiscoverCondition condition, DeviceDiscoverCallback callback, bool reserved)
         {
@@ -121,8 +127,16 @@ namespace Norvirex.AppDevKit.Discovery
                 run = ++_Run;
             }
 
-            bool network = condition.ConnectionTypes.Contains(ConnectionType.Ethernet);
-            return network ? Task.Run(() => SearchNetwork(callback, run)) : Task.CompletedTask;
+            List<Func<DeviceInfo>> searches = new List<Func<DeviceInfo>>();
+            if (condition.ConnectionTypes.Contains(ConnectionType.Ethernet))
+            {
+                searches.AddRange(ReadAddresses().Select(address => (Func<DeviceInfo>)(() => Describe(address))));
+            }
+            if (condition.ConnectionTypes.Contains(ConnectionType.Usb))
+            {
+                searches.AddRange(PrinterListFile.ReadUsbDevices().Select(port => (Func<DeviceInfo>)(() => DescribeUsb(port))));
+            }
+            return Task.Run(() => Search(searches, callback, run));
         }
 
         /// <summary>
@@ -137,16 +151,16 @@ namespace Norvirex.AppDevKit.Discovery
             }
         }
 
-        private void SearchNetwork(DeviceDiscoverCallback callback, int run)
+        private void Search(List<Func<DeviceInfo>> searches, DeviceDiscoverCallback callback, int run)
         {
-            foreach (string address in ReadAddresses())
+            foreach (Func<DeviceInfo> describe in searches)
             {
                 if (run != _Run)
                 {
                     return;
                 }
 
-                DeviceInfo device = Describe(address);
+                DeviceInfo device = describe();
                 if (device == null)
                 {
                     continue;
@@ -217,6 +231,26 @@ namespace Norvirex.AppDevKit.Discovery
                 }
                 return device;
             }
+        }
+
+        /// <summary>
+        /// Asks the device at the USB link's address for its description, as attached at the USB port.
+        /// </summary>
+        /// <returns>the description, or null when the device does not answer</returns>
+        private static DeviceInfo DescribeUsb(PrinterListEntry port)
+        {
+            DeviceInfo device = Describe(UsbCommunication.GetDeviceAddress());
+            if (device != null)
+            {
+                device.SerialNumber = port.SerialNumber;
+                device.ConnectionInfo = new DeviceConnectionInfo
+                {
+                    Interface = ConnectionType.Usb,
+                    VendorID = port.VendorID,
+                    ProductID = port.ProductID,
+                };
+            }
+            return device;
         }
 
         /// <summary>

@@ -5,8 +5,13 @@
 // USB read would: one whole reply (ending in form feed 0x0C) per read, never two, and an empty read
 // after a short wait when no reply is pending.
 //
+// Only attached devices open: those on the USB ports of the Windows printers' settings file
+// (stubs/Win32, QUERY2_PRINTERS_FILE). A printer name opens when the file lists that printer on a
+// USB port; a vendor and product name opens when a listed USB port has that vendor and product ID
+// (hex, case ignored). Anything else fails to open as a device that cannot be reached.
+//
 // Setting: QUERY2_USB_DEVICE_ADDRESS, the address of the printer stand-in (default 127.0.0.1). It
-// is read at each Open, and every printer name and vendor/product reaches that same address.
+// and the printers' file are read at each Open, and every attached device reaches that same address.
 //
 // Like a real USB port the device is exclusive within the process: while one UsbCommunication has
 // a device open (same printer name, or same vendor and product name; case is ignored), Open on
@@ -17,6 +22,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using Norvirex.Platform.Win32;
 
 namespace brml04Wrapper
 {
@@ -71,6 +77,11 @@ namespace brml04Wrapper
         private readonly string _DeviceKey;
 
         /// <summary>
+        /// Whether the device is attached now.
+        /// </summary>
+        private readonly Func<bool> _IsAttached;
+
+        /// <summary>
         /// Connection to the printer stand-in; null while closed.
         /// </summary>
         private Socket _Socket;
@@ -88,6 +99,7 @@ namespace brml04Wrapper
         public UsbCommunication(string printerName, bool isLowPriority)
         {
             _DeviceKey = "printer:" + printerName;
+            _IsAttached = () => PrinterListFile.Find(printerName)?.IsUsb == true;
         }
 
         /// <summary>
@@ -100,13 +112,16 @@ namespace brml04Wrapper
         public UsbCommunication(string venderName, string productName, Guid guid, bool isLowPriority)
         {
             _DeviceKey = "winusb:" + venderName + "/" + productName;
+            _IsAttached = () => PrinterListFile.ReadUsbDevices().Any(device =>
+                string.Equals(venderName, $"VID_{device.VendorID:X4}", StringComparison.OrdinalIgnoreCase)
+                && string.Equals(productName, $"PID_{device.ProductID:X4}", StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
         /// Opens the link. Opening an open link does nothing.
         /// </summary>
         /// <returns>NoError; ErrorExcludedByOtherCommunication when another link has the device open;
-        /// Error_FailedCommunication when the device cannot be reached.</returns>
+        /// Error_FailedCommunication when the device is not attached or cannot be reached.</returns>
         public UsbCommunicationResult Open()
         {
             lock (_Lock)
@@ -114,6 +129,11 @@ namespace brml04Wrapper
                 if (_Socket != null)
                 {
                     return UsbCommunicationResult.NoError;
+                }
+
+                if (!_IsAttached())
+                {
+                    return UsbCommunicationResult.Error_FailedCommunication;
                 }
 
                 lock (OpenedDevices)
@@ -124,16 +144,10 @@ namespace brml04Wrapper
                     }
                 }
 
-                var address = Environment.GetEnvironmentVariable(AddressSettingName);
-                if (string.IsNullOrEmpty(address))
-                {
-                    address = "127.0.0.1";
-                }
-
                 var socket = new Socket(SocketType.Stream, ProtocolType.Tcp);
                 try
                 {
-                    socket.Connect(address, PjlPort);
+                    socket.Connect(GetDeviceAddress(), PjlPort);
                 }
                 catch (SocketException)
                 {
@@ -254,6 +268,15 @@ namespace brml04Wrapper
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The address that every attached device is reached at.
+        /// </summary>
+        internal static string GetDeviceAddress()
+        {
+            var address = Environment.GetEnvironmentVariable(AddressSettingName);
+            return string.IsNullOrEmpty(address) ? "127.0.0.1" : address;
         }
 
         /// <summary>

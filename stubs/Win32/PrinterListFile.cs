@@ -1,6 +1,8 @@
 // Stand-in for the Windows print system (spooler) data: the list of installed printers that the
 // print-system stand-ins in this folder (System.Drawing.Printing.PrinterSettings,
-// System.Printing.LocalPrintServer, Norvirex.Platform.Win32) read instead of asking Windows.
+// System.Printing.LocalPrintServer, Norvirex.Platform.Win32) read instead of asking Windows. Its USB
+// ports are also the attached USB devices that the USB link (stubs/Usb) opens and that the
+// discovery (stubs/Discovery) finds.
 //
 // The list comes from the file named by the setting QUERY2_PRINTERS_FILE. When the setting is unset
 // or the file does not exist, no printer is installed. The file is read again on every call.
@@ -15,7 +17,8 @@
 //   LocalPrintServer and Win32PrinterInfoGetter.GetPrinterInfo throws for it.
 // * Blank lines and lines starting with '#' are ignored. Each field is trimmed of surrounding spaces.
 // * The port of a USB printer is written as PrinterDriverPortManager.GetUSBPortName makes it,
-//   e.g. USB_VID_04F9&PID_0042&SN_E12345; any other port name (e.g. an IP address) is kept as is.
+//   e.g. USB_VID_04F9&PID_0042&SN_E12345 (IDs in hex, case ignored); such a port is an attached USB
+//   device. Any other port name (e.g. an IP address) is kept as is.
 //
 // Example:
 //
@@ -27,7 +30,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Norvirex.Platform.Win32
 {
@@ -70,6 +75,15 @@ namespace Norvirex.Platform.Win32
             return Read().FirstOrDefault(entry => string.Equals(entry.Name, printerName, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>
+        /// Reads the attached USB devices: the printers on USB ports, once for each port, in file order.
+        /// </summary>
+        /// <returns>The first printer on each USB port.</returns>
+        public static List<PrinterListEntry> ReadUsbDevices()
+        {
+            return Read().Where(entry => entry.IsUsb).DistinctBy(entry => entry.PortName.ToUpperInvariant()).ToList();
+        }
+
         private static PrinterListEntry Parse(string line)
         {
             var fields = line.Split('|').Select(field => field.Trim()).ToArray();
@@ -87,6 +101,11 @@ namespace Norvirex.Platform.Win32
     internal class PrinterListEntry
     {
         /// <summary>
+        /// A USB port name: vendor ID, product ID (hex) and serial number.
+        /// </summary>
+        private static readonly Regex UsbPortPattern = new Regex("^USB_VID_([0-9A-F]{4})&PID_([0-9A-F]{4})&SN_(.*)$", RegexOptions.IgnoreCase);
+
+        /// <summary>
         /// Initializes an entry; a null driver and port mean the details cannot be read.
         /// </summary>
         public PrinterListEntry(string name, string driverName, string portName)
@@ -94,6 +113,14 @@ namespace Norvirex.Platform.Win32
             Name = name;
             DriverName = driverName;
             PortName = portName;
+            var usbPort = UsbPortPattern.Match(portName ?? "");
+            if (usbPort.Success)
+            {
+                IsUsb = true;
+                VendorID = int.Parse(usbPort.Groups[1].Value, NumberStyles.HexNumber);
+                ProductID = int.Parse(usbPort.Groups[2].Value, NumberStyles.HexNumber);
+                SerialNumber = usbPort.Groups[3].Value;
+            }
         }
 
         /// <summary>
@@ -115,5 +142,25 @@ namespace Norvirex.Platform.Win32
         /// Gets whether the printer's details (driver and port) can be read.
         /// </summary>
         public bool HasDetails => PortName != null;
+
+        /// <summary>
+        /// Gets whether the printer is on a USB port, i.e. an attached USB device.
+        /// </summary>
+        public bool IsUsb { get; }
+
+        /// <summary>
+        /// USB vendor ID from the port; 0 when not on a USB port.
+        /// </summary>
+        public int VendorID { get; }
+
+        /// <summary>
+        /// USB product ID from the port; 0 when not on a USB port.
+        /// </summary>
+        public int ProductID { get; }
+
+        /// <summary>
+        /// Serial number from the port; null when not on a USB port.
+        /// </summary>
+        public string SerialNumber { get; }
     }
 }
