@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Norvirex.AppDevKit.Common;
+using Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.BrSupplyPJL;
 using Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.Common;
 using Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.DiagnosisPJL;
 using Norvirex.AppDevKit.Query2.Communication.Common.Parser.Common;
@@ -64,6 +65,8 @@ namespace Query2.Tests
                 ["@PJL INFO BRFIRMWARE"] = "@PJL INFO BRFIRMWARE\r\nMODEL=\"QX-100\"\r\nSERIAL=\"E1\"\r\nSPEC=\"0001\"\r\n\f",
             };
             await Assert.ThrowsAsync<CommandResponceParseException>(() => new DiagnosisPJLCommand().QueryAsync(device));
+            // A supply command handed in is the one asked.
+            await Assert.ThrowsAsync<TimeoutException>(() => new DiagnosisPJLCommand(null, new TimedOutSupplyCommand()).QueryAsync(device));
         }
 
         [Fact]
@@ -72,11 +75,22 @@ namespace Query2.Tests
             var text = "@PJL INFO BRDEVSTATUS\r\nCODE=10001\r\nDEVICESTATUS=2\r\nCHARASET=17\r\nDISPLAY=\"";
             var raw = Encoding.ASCII.GetBytes(text).Concat(new byte[] { 0x88, 0xf3, 0x8d, 0xfc }).Concat(Encoding.ASCII.GetBytes("\"\r\n")).ToArray();
             Assert.Equal("印刷", new BrDevStatusParser().Parse(Encoding.ASCII.GetString(raw), raw).StatusMessage);
+            // A character set the library does not know is read as UTF-8.
+            var unknown = "@PJL INFO BRDEVSTATUS\r\nCODE=10001\r\nDEVICESTATUS=2\r\nCHARASET=3\r\nDISPLAY=\"READY\"\r\n";
+            Assert.Equal("READY", new BrDevStatusParser().Parse(unknown, Encoding.ASCII.GetBytes(unknown)).StatusMessage);
         }
 
         /// <summary>
         /// A PJL link that answers each command with a fixed reply.
         /// </summary>
+        private class TimedOutSupplyCommand : IBrAllSupplyPJLCommand
+        {
+            public Task<BrAllSupplyPJLCommandResponse> QueryAsync(ICommunicationByPJL communication, CancellationToken? token = null)
+            {
+                throw new TimeoutException();
+            }
+        }
+
         private class RepliesByCommand : Dictionary<string, string>, ICommunicationByPJL
         {
             public TimeSpan CommunicationTimeout => TimeSpan.FromSeconds(1);

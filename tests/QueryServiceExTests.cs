@@ -58,6 +58,11 @@ namespace Query2.Tests
             var firmware = await ReportAsync<FirmwareInformationXml>(service, QueryParam.GetFirmwareInfo);
             Assert.Equal(("QX-100", Devices.Serial, "0001"), (firmware.ModelName, firmware.Serial, firmware.Spec));
             Assert.Equal(new[] { "MAIN=Z1.23", "SUB1=1.05" }, firmware.FirmVersions.FirmVersion.Select(f => f.FirmID + "=" + f.Version));
+
+            // The basic model has the ADS3 layout, whose table lists no firmware ID.
+            using var basic = await CreateAsync(Devices.Basic);
+            var ads3 = await ReportAsync<FirmwareInformationXml>(basic, QueryParam.GetFirmwareInfo);
+            Assert.Equal(("QX-20", "MAIN=Y2.04"), (ads3.ModelName, ads3.FirmVersions.FirmVersion.Select(f => f.FirmID + "=" + f.Version).Single()));
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using Norvirex.AppDevKit.Query2.LibraryInterface.Real;
 using Norvirex.AppDevKit.Query2.LibraryInterface.SDK;
 using Norvirex.AppDevKit.Query2.LibraryInterface.SDK.SdkDeviceInformation;
 using Norvirex.Common.DeviceControl;
+using Norvirex.StandIn;
 using Xunit;
 
 namespace Query2.Tests
@@ -42,6 +43,15 @@ namespace Query2.Tests
             }
             using var silent = SimpleQueryService.CreateService(Devices.Silent, TimeSpan.FromMilliseconds(200));
             await Assert.ThrowsAnyAsync<Exception>(() => silent.QueryFirmwareInformation());
+        }
+
+        [Fact]
+        public async Task SimpleServiceReachesADeviceAtAnIPv6Address()
+        {
+            using var device = new PrinterStandIn("::1", "printer-basic.txt");
+            device.Start();
+            using var service = SimpleQueryService.CreateService("::1");
+            Assert.Equal("QX-20", (await service.QueryFirmwareInformation()).ModelName);
         }
 
         [Fact]

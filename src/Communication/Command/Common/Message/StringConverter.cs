@@ -93,7 +93,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.Common.Message
 
         /// <summary>
         /// On the non-Roman8 path the sequence is enumerated twice (ToArray and Count), so pass a
-        /// materialized collection.
+        /// materialized collection. A charset that ToEncoding does not list is decoded as UTF-8.
         /// </summary>
         public string ConvertToString(IEnumerable<byte> data, DeviceCharset charset)
         {
@@ -103,7 +103,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.Common.Message
             }
             else
             {
-                return DeviceCharsetHelper.ToEncoding(charset).GetString(data.ToArray(), 0, data.Count());
+                return (DeviceCharsetHelper.ToEncoding(charset) ?? Encoding.UTF8).GetString(data.ToArray(), 0, data.Count());
             }
         }
     }

@@ -114,8 +114,8 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FirmVersion
             // 값 파싱
             var firmVersionInfo = new FirmwareVersionParser().Parse(data);
 
-            // If no entry has the ID "MAIN" (compared case-insensitively), mainInfo is null and
-            // reading its FirmID below throws.
+            // If no entry has the ID "MAIN" (compared case-insensitively), the main version is
+            // reported under the ID "MAIN".
             var mainInfo = firmVersionInfo.FirmVersions.FirstOrDefault(f => f.FirmID.ToUpper() == "MAIN");
 
             return new FirmwareInformation(
@@ -126,7 +126,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FirmVersion
                 firmVersions: new List<FirmwareVersion>
                 {
                     new FirmwareVersion(
-                        firmID: mainInfo.FirmID,
+                        firmID: mainInfo?.FirmID ?? "MAIN",
                         firmVersion: mainVersion)
                 });
         }

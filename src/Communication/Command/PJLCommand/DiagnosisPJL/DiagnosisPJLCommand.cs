@@ -27,7 +27,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.DiagnosisPJ
         public async Task<DiagnosisData> QueryAsync(ICommunicationByPJL communication, CancellationToken? token = null)
         {
             // Reads all supply pages first; any page with an error status stops the report here.
-            var supplyInfo = await new BrAllSupplyPJLCommand().QueryAsync(communication, token).ConfigureAwait(false);
+            var supplyInfo = await SupplyPJLCommand.QueryAsync(communication, token).ConfigureAwait(false);
             if (!supplyInfo.IsSuccessed)
             {
                 // The exception is raised before the firmware query, so a failed supply read sends

@@ -12,9 +12,9 @@ namespace Norvirex.AppDevKit.Query2.Communication.Common.Parser.BrInfoMaintenanc
     {
         public static List<BrInfoMaintenaceBlockData> Parse(byte[] brInfoMaintenanceRawData)
         {
+            var dataBlocks = new List<BrInfoMaintenaceBlockData>();
             try
             {
-                var dataBlocks = new List<BrInfoMaintenaceBlockData>();
                 for (int i = 0; i < brInfoMaintenanceRawData.Length;)
                 {
                     var id = brInfoMaintenanceRawData[i++];
@@ -35,7 +35,8 @@ namespace Norvirex.AppDevKit.Query2.Communication.Common.Parser.BrInfoMaintenanc
             }
             catch (Exception)
             {
-                return new List<BrInfoMaintenaceBlockData>();
+                // Data cut off inside a block keeps the blocks read before it.
+                return dataBlocks;
             }
         }
 

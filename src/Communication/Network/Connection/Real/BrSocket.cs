@@ -21,8 +21,9 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Connection.Real
         /// </summary>
         public BrSocket()
         {
-            // Always an IPv4 UDP socket, so IPv6 destinations cannot be connected.
-            _Socket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork,
+            // A dual-mode UDP socket where the system has IPv6, so IPv4 and IPv6 destinations can
+            // both be connected.
+            _Socket = new System.Net.Sockets.Socket(
                 System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
         }
 
@@ -33,9 +34,8 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Connection.Real
         /// <param name="port">接続するポート</param>
         public void Connect(string hostName, int port)
         {
-            // Only literal addresses are accepted. A host name throws FormatException here instead
-            // of being resolved.
-            IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(hostName), port);
+            // A literal address is parsed; a host name is resolved through DNS.
+            IPEndPoint endPoint = new IPEndPoint(hostName.ToIPAddress(), port);
 
             // For UDP this only fixes the default peer and filters incoming datagrams. No packet
             // is exchanged, so an unreachable device is not noticed here.

@@ -228,7 +228,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Connection.Real
                         memoryStream.Write(dataByte, 0, recieveCount);
                         WriteRecievedDataLog(dataByte.Take(recieveCount));
 
-                        if (IsLastOfPjlResponse(dataByte.Take(recieveCount)))
+                        if (IsLastOfPjlResponse(memoryStream.ToArray()))
                         {
                             break;
                         }
@@ -289,8 +289,8 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Connection.Real
                 return false;
             }
 
-            // A chunk ending in 0x0D 0x0A 0x0C ends the read. A chunk of fewer than three bytes
-            // never does.
+            // Data read so far that ends in 0x0D 0x0A 0x0C ends the read, even when the end is split
+            // across chunks.
             return pjlResponse.Skip(pjlResponse.Count() - 3).SequenceEqual(new byte[] { 0x0D, 0x0A, 0x0C });
         }
 

@@ -879,6 +879,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
                             this.mResult = new BrSnmpResult
                             {
                                 State = BrSnmpResult.SnmpState.Success,
+                                CharSet = result.CharSet,
                             };
                         }
 
@@ -912,6 +913,8 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
             internal override void InitializeQuery()
             {
                 base.InitializeQuery();
+                mFeedingTrays.Clear();
+                mRetValue = null;
                 mFeedingTrays.Add(BrPaperFeedingTray.AutoTray.MibName(),
                     BrPaperFeedingTray.AutoTray);
                 mFeedingTrays.Add(BrPaperFeedingTray.MPTray.MibName(),
@@ -992,6 +995,8 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
             internal override void InitializeQuery()
             {
                 base.InitializeQuery();
+                mEjectionTray.Clear();
+                mRetValue = null;
                 mEjectionTray.Add(BrPaperEjectionTray.Auto.MibName(),
                     BrPaperEjectionTray.Auto);
                 mEjectionTray.Add(BrPaperEjectionTray.Tray1.MibName(),
@@ -1602,12 +1607,9 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
         // OID_FaxDialPrefixMode
         public class OID_FaxDialPrefixMode : IntegerMIBQueryObject
         {
-            /// <summary>
-            /// This OID already ends in ".0", and the Scalar constructor adds another ".0".
-            /// </summary>
             public OID_FaxDialPrefixMode()
                 : base(MIBQueryType.Scalar,
-                "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.67.1.0")
+                "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.67.1")
             {
                 OidType = PredefinedOidType.OID_FaxDialPrefixMode;
             }
@@ -1618,7 +1620,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
         {
             public OID_FaxDialPrefixNumber()
                 : base(MIBQueryType.Scalar,
-                "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.67.2.0")
+                "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.67.2")
             {
                 OidType = PredefinedOidType.OID_FaxDialPrefixNumber;
             }
@@ -1664,7 +1666,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
                 : base(MIBQueryType.Scalar,
                 "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.61.5")
             {
-                OidType = PredefinedOidType.OID_FaxMemoryReceiveNearFullCount;
+                OidType = PredefinedOidType.OID_FaxNewMemoryReceiveCount;
             }
         }
 

@@ -36,7 +36,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.USB.Connection.Real
         public BrCommunicationResult Open()
         {
             var res = _UsbCommunication.Open().ToBrUsbCommunicationResult();
-            // Any result other than Success leaves IsOpened unchanged.
+            // Any result other than NoError leaves IsOpened unchanged.
             if(res == BrCommunicationResult.NoError)
             {
                 IsOpened = true;

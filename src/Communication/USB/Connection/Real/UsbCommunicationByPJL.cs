@@ -331,6 +331,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.USB.Connection.Real
                             .Where(command => PjlResponseOfPjlListForSendingAtOpen.ContainsKey(command.CommandString.SendPJLCommanString))
                             .ToList()
                             .ForEach(command => command.NotifySuccess(PjlResponseOfPjlListForSendingAtOpen[command.CommandString.SendPJLCommanString]));
+                        RemoveQueryCommand(PjlSendData.Statement.Successed);
                         break;
                     }
 

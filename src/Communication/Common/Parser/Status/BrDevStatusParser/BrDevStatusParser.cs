@@ -58,6 +58,11 @@ namespace Norvirex.AppDevKit.Query2.Communication.Common.Parser.Status.BrDevStat
             // The ASCII markers are searched for in the raw bytes, so the message text is not
             // decoded before its charset is known.
             var indexDisplay = responcePJLRawData.IndexOf(Encoding.ASCII.GetBytes(displayStart));
+            // Without a DISPLAY key there is no message.
+            if (indexDisplay == -1)
+            {
+                return "";
+            }
             var responceSubDisplay = responcePJLRawData.Skip(indexDisplay).Skip(displayStart.Count());
             // The closing quote may be followed by CR LF or by LF alone, and CR LF is tried first.
             // For example, DISPLAY="READY" followed by CR LF gives the five bytes of READY. If
