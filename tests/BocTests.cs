@@ -37,6 +37,10 @@ namespace Query2.Tests
                 SetClientSwitchOff();
             }
 
+            // The basic model switches logging but refuses the operation-log switch.
+            var basic = new DeviceInfo { ConnectionInfo = { Interface = ConnectionType.TCPIP, IPAddress = Devices.Basic } };
+            Assert.False(QueryBOCService.SetBocLogStatus(basic, true));
+
             var usb = new DeviceInfo { ConnectionInfo = { Interface = ConnectionType.Usb, VendorID = Devices.Vid, ProductID = Devices.Pid } };
             Assert.Throws<Exception>(() => QueryBOCService.GetBocLogStatus(usb));
             Assert.Throws<Exception>(() => QueryBOCService.SetBocLogStatus(usb, true));

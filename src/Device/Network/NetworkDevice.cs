@@ -124,12 +124,17 @@ namespace Norvirex.AppDevKit.Query2.Device.Network
         {
             get
             {
-                // Status, firmware and secure function lock are always listed, because their
-                // commands are never replaced with not-supported ones in this class.
+                // Firmware and secure function lock are always listed, because their commands are
+                // never replaced with not-supported ones in this class; status is listed unless
+                // its injected command is a not-supported one.
                 var qpList = new List<QueryParam>{ QueryParam.GetStatus       ,
                                                    QueryParam.GetFirmwareInfo  ,
                                                    QueryParam.GetSecureFunctionLockInfo
                                                   };
+                if ( _StatusInformationMibCommand is Communication.Command.Common.INotSupportedCommand )
+                {
+                    qpList.Remove(QueryParam.GetStatus);
+                }
 
                 //　コマンドクラスの型によって、返却値をセットしていく
                 if ( !(_ScanCountMibCommand is Communication.Command.Common.INotSupportedCommand) )

@@ -49,11 +49,11 @@ namespace Norvirex.AppDevKit.Query2.Device.Network
             return cmd.QueryAsync(_Factory, IPAddress, token);
         }
 
-        public Task<Norvirex.AppDevKit.Query2.LibraryInterface.ETC.Diagnosis.DiagnosisData> QueryDiagnosisInformation(CancellationToken? token = null)
+        public async Task<Norvirex.AppDevKit.Query2.LibraryInterface.ETC.Diagnosis.DiagnosisData> QueryDiagnosisInformation(CancellationToken? token = null)
         {
             using (var comm = new CommunicationByPJL.NetworkCommunicationByPJL(_Factory, IPAddress))
             {
-                return DiagnosisPJLCommand.QueryAsync(comm, token);
+                return await DiagnosisPJLCommand.QueryAsync(comm, token).ConfigureAwait(false);
             }
         }
 

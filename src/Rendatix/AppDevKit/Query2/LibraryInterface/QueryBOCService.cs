@@ -172,7 +172,7 @@ namespace Rendatix.AppDevKit.Query2.LibraryInterface
                 var bocOPESuccess = snmpResposeList.FirstOrDefault(m => m.Item1.OidType == BrOID.PredefinedOidType.OID_BOCEnable).Item2 == BrSnmpResult.SnmpState.OK;
                 var opeEnableSuccess = snmpResposeList.FirstOrDefault(m => m.Item1.OidType == BrOID.PredefinedOidType.OID_BOCOPEEnable).Item2 == BrSnmpResult.SnmpState.OK;
 
-                return enableSuccess && bocOPESuccess | opeEnableSuccess;
+                return enableSuccess && bocOPESuccess && opeEnableSuccess;
             }
 
             return false;
