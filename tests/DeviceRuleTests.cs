@@ -80,9 +80,6 @@ namespace Query2.Tests
             Assert.Equal("READY", new BrDevStatusParser().Parse(unknown, Encoding.ASCII.GetBytes(unknown)).StatusMessage);
         }
 
-        /// <summary>
-        /// A PJL link that answers each command with a fixed reply.
-        /// </summary>
         private class TimedOutSupplyCommand : IBrAllSupplyPJLCommand
         {
             public Task<BrAllSupplyPJLCommandResponse> QueryAsync(ICommunicationByPJL communication, CancellationToken? token = null)
@@ -91,6 +88,9 @@ namespace Query2.Tests
             }
         }
 
+        /// <summary>
+        /// A PJL link that answers each command with a fixed reply.
+        /// </summary>
         private class RepliesByCommand : Dictionary<string, string>, ICommunicationByPJL
         {
             public TimeSpan CommunicationTimeout => TimeSpan.FromSeconds(1);
