@@ -150,7 +150,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.SDK
                     ? await CreateQuerySdkServiceByIPAddressAsync(info.Port.Destination, token).ConfigureAwait(false)
                     : info.Port is Query2.ETC.OS.Win.Port.USBPort
                     ? await CreateQuerySdkServicByPrinterNameForUSBAsync(printerName, token).ConfigureAwait(false)
-                    : (QuerySdkService)null;
+                    : null;
             }
             catch (Exception e)
             {

@@ -126,7 +126,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.SDK.SdkDeviceInformation
                 ? new ConnectionInformation(connectionInfo.IPAddress, connectionInfo.NodeName)
                 : connectionInfo.Interface == BrConnectionType.Usb
                 ? new ConnectionInformation(connectionInfo.VendorID, connectionInfo.ProductID)
-                : (ConnectionInformation)null;
+                : null;
         }
 
         private static IEnumerable<QuerySdkDeviceInformation.SupportFunction>   ToSupportedFunctions(this List<SupportFunction>  supportedFunctions)

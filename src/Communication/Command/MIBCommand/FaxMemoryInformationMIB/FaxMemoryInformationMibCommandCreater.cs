@@ -55,8 +55,8 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.FaxMemoryIn
         {
             // Compares against the type's actual name, so renaming the class keeps this check
             // consistent; any other value, including null, restores the not-supported variant.
-            return obj.ClassName == typeof(FaxMemoryInformationMibCommand).Name as string
-                ? new FaxMemoryInformationMibCommand() as IFaxMemoryInformationMibCommand
+            return obj.ClassName == typeof(FaxMemoryInformationMibCommand).Name
+                ? new FaxMemoryInformationMibCommand()
                 : new NotSupportedFaxMemoryInformationMibCommand();
         }
     }

@@ -19,7 +19,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.ScanCountMI
             var information = await new ScanCountMibCommand().QueryAsync(factory, ipAddress, token).ConfigureAwait(false);
 
             return information.Count > 0
-                ? new ScanCountMibCommand() as IScanCountMibCommand
+                ? new ScanCountMibCommand()
                 : new NotSupportedScanCountMibCommand();
         }
         /// <summary>
@@ -36,8 +36,8 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.ScanCountMI
         /// </summary>
         public static IScanCountMibCommand Create(ScanCountMIBSerializableObject obj)
         {
-            return obj.ClassName == "ScanCountMibCommand" as string
-                ? new ScanCountMibCommand() as IScanCountMibCommand
+            return obj.ClassName == "ScanCountMibCommand"
+                ? new ScanCountMibCommand()
                 : new NotSupportedScanCountMibCommand();
         }
     }

@@ -19,13 +19,13 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.SyncDeviceD
         public async Task<DateTime?> QueryAsync(IBrNetworkClientFactory factory, IBrIPAddress ipAddress, CancellationToken? token = null)
         {
             var mib = new Network.Snmp.MIB.BrOIDs.OID_HrSystemDate();
-            var date = await new SingleMibCommand().SendAsync(factory, ipAddress, (ByteArraysMIBQueryObject)mib, token).ConfigureAwait(false);
+            var date = await new SingleMibCommand().SendAsync(factory, ipAddress, mib, token).ConfigureAwait(false);
             return ConvertToDateTime(date);
         }
         public Task<bool> SetAsync(DateTime date, IBrNetworkClientFactory factory, IBrIPAddress ipAddress, CancellationToken? token = null)
         {
             var mib = new OID_BrSyncStstemDate(ConvertToDateTime(date));
-            return new SingleMibCommand().SendAsync(factory, ipAddress, (StringMIBSetObject)mib, token);
+            return new SingleMibCommand().SendAsync(factory, ipAddress, mib, token);
         }
         /// <summary>
         /// Needs at least 7 bytes to read all fields; shorter input makes the indexer throw, and

@@ -21,8 +21,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.Utility
             // The 1024 passed here is the same in every overload; change them together.
             SnmpCommunication communicationManager = new SnmpCommunication(factory, 1024);
 
-            // The cast picks the QueryMIBAsync overload for a query rather than a set.
-            var result = await communicationManager.QueryMIBAsync(ipAddress, (MIBQueryObject)mib, token).ConfigureAwait(false);
+            var result = await communicationManager.QueryMIBAsync(ipAddress, mib, token).ConfigureAwait(false);
             // The typed query object turns the raw SNMP result into the value the caller wants.
             return mib.GetValue(result);
         }
@@ -30,21 +29,21 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.Utility
         {
             SnmpCommunication communicationManager = new SnmpCommunication(factory, 1024);
 
-            var result = await communicationManager.QueryMIBAsync(ipAddress, (MIBQueryObject)mib, token).ConfigureAwait(false);
+            var result = await communicationManager.QueryMIBAsync(ipAddress, mib, token).ConfigureAwait(false);
             return mib.GetValue(result);
         }
         public async Task<bool?> SendAsync(IBrNetworkClientFactory factory, IBrIPAddress ipAddress, BooleanMIBQueryObject mib, CancellationToken? token = null)
         {
             SnmpCommunication communicationManager = new SnmpCommunication(factory, 1024);
 
-            var result = await communicationManager.QueryMIBAsync(ipAddress, (MIBQueryObject)mib, token).ConfigureAwait(false);
+            var result = await communicationManager.QueryMIBAsync(ipAddress, mib, token).ConfigureAwait(false);
             return mib.GetValue(result);
         }
         public async Task<byte[]> SendAsync(IBrNetworkClientFactory factory, IBrIPAddress ipAddress, ByteArraysMIBQueryObject mib, CancellationToken? token = null)
         {
             SnmpCommunication communicationManager = new SnmpCommunication(factory, 1024);
 
-            var result = await communicationManager.QueryMIBAsync(ipAddress, (MIBQueryObject)mib, token).ConfigureAwait(false);
+            var result = await communicationManager.QueryMIBAsync(ipAddress, mib, token).ConfigureAwait(false);
             return mib.GetValue(result);
         }
         /// <summary>
@@ -55,7 +54,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.Utility
         {
             SnmpCommunication communicationManager = new SnmpCommunication(factory, 1024);
 
-            var result = await communicationManager.QueryMIBAsync(ipAddress, (MIBSetObject)mib, token).ConfigureAwait(false);
+            var result = await communicationManager.QueryMIBAsync(ipAddress, mib, token).ConfigureAwait(false);
             // A null result from the set counts as failure; no value is read from it.
             return result != null;
         }

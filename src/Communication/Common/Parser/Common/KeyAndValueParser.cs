@@ -61,6 +61,6 @@ namespace  Norvirex.AppDevKit.Query2.Communication.Common.Parser.Common
         /// Null when the key is absent or the value isn't a valid integer.
         /// </summary>
         public static int? GetValueToInteger(this List<KeyValuePair<string, string>> self, string key)
-            => int.TryParse(self.GetValue(key), out int num) ? (int?)num : (int?)null;
+            => int.TryParse(self.GetValue(key), out int num) ? num : null;
     }
 }
