@@ -132,13 +132,11 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.QueryXML
             };
 
             // FormatVersion keeps its default of "1.0".
-            var obj = new FaxMemoryInformationXml()
+            return new FaxMemoryInformationXml()
             {
                 ReceivedMode = receivedMode,
                 FaxMemoryCount = faxMemoryCount
             };
-
-            return obj;
         }
     }
 }

@@ -93,8 +93,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.QueryXML
             // FirmVersions throws.
             var firmVersions = new FirmVersionsXml() { FirmVersion = self.FirmVersions.Select(s => s.ToXML()).ToList() };
             // Serial is filled from SerialNumber, and FormatVersion keeps "1.0".
-            var firmwareInformationXml = new FirmwareInformationXml() { ModelName = self.ModelName, Serial = self.SerialNumber, Spec = self.Spec, FirmVersions = firmVersions };
-            return firmwareInformationXml;
+            return new FirmwareInformationXml() { ModelName = self.ModelName, Serial = self.SerialNumber, Spec = self.Spec, FirmVersions = firmVersions };
         }
 
         /// <summary>

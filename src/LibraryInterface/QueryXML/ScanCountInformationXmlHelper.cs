@@ -21,8 +21,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.QueryXML
             sc.ADF_simplex = self.FirstOrDefault(i => i.SourceType == ScanSourceType.ADF_Simplex)?.ScanCount.ToString();
             sc.ADF_duplex = self.FirstOrDefault(i => i.SourceType == ScanSourceType.ADF_Duplex)?.ScanCount.ToString();
             sc.Flatbed = self.FirstOrDefault(i => i.SourceType == ScanSourceType.FlatBed)?.ScanCount.ToString();
-            var scanCountXml = new ScanCountInformationXml { ScanCount = sc };
-            return scanCountXml;
+            return new ScanCountInformationXml { ScanCount = sc };
         }
     }
 }

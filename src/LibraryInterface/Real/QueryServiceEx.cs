@@ -211,8 +211,7 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.Real
         { 
             var status = Device.StatusInfo.StatusInformation.CreateOfflineStatus(statusMessage: new StatusMessageResourceLib.StatusMessage.LocalStatusMessage(Query2.BRDevKitQueryCommonDataLib.CommonData.DeviceType.All, culture).GetMessage(Device.StatusInfo.StatusInformation.OFFLINE_StatusCode));
             // Lock info and subscription info are both null in the offline report.
-            string statusXml = StatusInformationXmlHelper.ToXMLString(status, null, null);
-            return statusXml;
+            return StatusInformationXmlHelper.ToXMLString(status, null, null);
         }
         //-------------------------------------------------------------------------------------------------------
 

@@ -51,8 +51,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.DeviceInfor
             var suppliesMethod = await QuerySuppiesMethodTypeAsync(factory, ipAddress, token).ConfigureAwait(false);
             var suppliesBaseInformations = await new SupplyOrderMibCommand().QueryAsync(factory, ipAddress, suppliesMethod, token).ConfigureAwait(false);
 
-            var deviceInformation = DeviceInformation.CreatePrinterDeviceInformation(deviceType, suppliesBaseInformations, isEnableDisplyaLifePageCount, suppliesMethod);
-            return deviceInformation;
+            return DeviceInformation.CreatePrinterDeviceInformation(deviceType, suppliesBaseInformations, isEnableDisplyaLifePageCount, suppliesMethod);
         }
 
         /// <summary>
@@ -262,9 +261,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.DeviceInfor
             var receivedValue = await new SingleMibCommand().SendAsync(factory, ipAddress, oid, token).ConfigureAwait(false);
 
             var suppliesTypeparser = new SuppliesMethodTypeParser();
-            var parsedResult = suppliesTypeparser.Parse(receivedValue);
-
-            return parsedResult;
+            return suppliesTypeparser.Parse(receivedValue);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.StatusInfor
                                                                                                   token).ConfigureAwait(false);
             var functionCapabilityMibCommand = new DeviceFucntionCapabilityMibCommand();
             // The capabilities returned here are not used when choosing the version below.
-            var capacilities = await functionCapabilityMibCommand.QueryAsync(factory, ipAddress, token).ConfigureAwait(false);
+            await functionCapabilityMibCommand.QueryAsync(factory, ipAddress, token).ConfigureAwait(false);
 
             // The local status message is built ahead of time but only used if the V2 command is
             // chosen.

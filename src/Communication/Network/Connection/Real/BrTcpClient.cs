@@ -255,8 +255,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Connection.Real
                     }
 
                 }
-                byte[] data = memoryStream.ToArray();
-                return data;
+                return memoryStream.ToArray();
             }
         }
 

@@ -29,14 +29,12 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.StatusInfor
         /// the same command without probing the device again.
         /// </summary>
         public static BrInfoMaintenaceMibSerializableObject CreateSerializableObject(IBrInfoMaintenancePrinterMibCommand command) {
-            var obj = new BrInfoMaintenaceMibSerializableObject() {
+            return new BrInfoMaintenaceMibSerializableObject() {
                 ClassName = command.GetType().Name,
                 OrderList = command.OrderList,
                 IsEnableDisplyaLifePageCount = command.IsEnableDisplyaLifePageCount,
                 SuppliesMethod = command.SuppiesMethod
             };
-
-            return obj;
         }
 
         /// <summary>
@@ -45,12 +43,10 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.StatusInfor
         /// </summary>
         public static IBrInfoMaintenancePrinterMibCommand Create(BrInfoMaintenaceMibSerializableObject obj) {
             if (obj.ClassName == typeof(BrInfoMaintenancePrinterMibCommand).Name) {
-                var command = new BrInfoMaintenancePrinterMibCommand(obj.OrderList, obj.IsEnableDisplyaLifePageCount, obj.SuppliesMethod);
-                return command;
+                return new BrInfoMaintenancePrinterMibCommand(obj.OrderList, obj.IsEnableDisplyaLifePageCount, obj.SuppliesMethod);
             }
             else if (obj.ClassName == typeof(BrInfoMaintenancePrinterMibCommandEx).Name) {
-                var command = new BrInfoMaintenancePrinterMibCommandEx(obj.OrderList, obj.IsEnableDisplyaLifePageCount, obj.SuppliesMethod);
-                return command;
+                return new BrInfoMaintenancePrinterMibCommandEx(obj.OrderList, obj.IsEnableDisplyaLifePageCount, obj.SuppliesMethod);
             }
 
             // Returns null for any other type name, including BrInfoMaitenance2MibCommand and a

@@ -39,8 +39,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.StatusInfor
             var rawDataList = new List<byte[]>() { rawData, rawData2, rawData3 };
 
             var parser = new BrInfoMaintenanceParser();
-            var resultList = parser.Parse(this.OrderList, this.IsEnableDisplyaLifePageCount, rawDataList);
-            return resultList;
+            return parser.Parse(this.OrderList, this.IsEnableDisplyaLifePageCount, rawDataList);
         }
     }
 }

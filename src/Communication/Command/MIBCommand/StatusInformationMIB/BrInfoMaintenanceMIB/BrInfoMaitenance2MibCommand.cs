@@ -25,8 +25,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.StatusInfor
             var rawData = await new SingleMibCommand().SendAsync(factory, ipAddress, oid, token).ConfigureAwait(false);
 
             var parser = new BrInfoMaintenanceParser();
-            var resultList = parser.Parse(this.OrderList, this.IsEnableDisplyaLifePageCount, rawData);
-            return resultList;
+            return parser.Parse(this.OrderList, this.IsEnableDisplyaLifePageCount, rawData);
         }
 
         /// <summary>

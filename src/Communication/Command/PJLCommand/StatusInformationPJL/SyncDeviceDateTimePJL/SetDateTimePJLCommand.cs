@@ -22,7 +22,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.StatusInfor
 
 		public async Task SetDateTimeAsync(ICommunicationByPJL communication, CancellationToken? token = null)
 		{
-			var data = await QueryAsyncRawData(communication, token).ConfigureAwait(false);
+			await QueryAsyncRawData(communication, token).ConfigureAwait(false);
 		}
 	}
 
@@ -39,7 +39,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.StatusInfor
 		{
 			// The response is only awaited so that failures and "?" replies surface as
 			// PJLCommandException.
-			var data = await QueryAsyncRawData(communication, token).ConfigureAwait(false);
+			await QueryAsyncRawData(communication, token).ConfigureAwait(false);
 		}
 	}
 }

@@ -28,8 +28,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.StatusInfor
         /// </summary>
         public async Task<DeviceCharset> QueryAsync(IBrNetworkClientFactory factory, IBrIPAddress ipAddress, int index, Nullable<System.Threading.CancellationToken> token = null) {
             var rawData = await this.QueryRawDataAsync(factory, ipAddress, index, token).ConfigureAwait(false);
-            var result = DeviceCharsetHelper.Change(rawData);
-            return result;
+            return DeviceCharsetHelper.Change(rawData);
         }
     }
 }
