@@ -9,7 +9,7 @@ using Xunit;
 namespace Query2.Tests
 {
     /// <summary>
-    /// Job 18: usage-log reporting, read and switched over SNMP and through the settings interface.
+    /// Usage-log reporting, read and switched over SNMP and through the settings interface.
     /// </summary>
     [Collection("devices")]
     public class BocTests

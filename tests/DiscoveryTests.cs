@@ -9,7 +9,7 @@ using Xunit;
 namespace Query2.Tests
 {
     /// <summary>
-    /// Job 16: device discovery, on the network and USB.
+    /// Device discovery, on the network and USB.
     /// </summary>
     [Collection("devices")]
     public class DiscoveryTests

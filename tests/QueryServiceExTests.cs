@@ -12,7 +12,7 @@ using Xunit;
 namespace Query2.Tests
 {
     /// <summary>
-    /// Jobs 1 to 8 and 12: the reports of QueryServiceEx, from each way of creating it.
+    /// The reports of QueryServiceEx, from each way of creating it.
     /// </summary>
     [Collection("devices")]
     public class QueryServiceExTests

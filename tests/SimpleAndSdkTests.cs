@@ -14,7 +14,7 @@ using Xunit;
 namespace Query2.Tests
 {
     /// <summary>
-    /// Jobs 13, 15 and 17: firmware, diagnosis and clock sync over the network, the SDK objects,
+    /// Firmware, diagnosis and clock sync over the network, the SDK objects,
     /// and the Windows printers.
     /// </summary>
     [Collection("devices")]

@@ -10,7 +10,7 @@ using Xunit;
 namespace Query2.Tests
 {
     /// <summary>
-    /// Jobs 9 to 11 and 14: USB printers, USB document scanners and the device behind the
+    /// USB printers, USB document scanners and the device behind the
     /// HTTP-over-USB bridge.
     /// </summary>
     [Collection("devices")]
