@@ -79,8 +79,8 @@ namespace Rendatix.AppDevKit.Query2.LibraryInterface
                 throw new Exception($"Unsupported Interface : {devInfo.ConnectionInfo.Interface}");
             }
 
-            var _urlPeriod = 1000;
-            var _urlRetry = 3;
+            var setPeriod = 1000;
+            var setRetry = 3;
             var _semaphr = new SemaphoreSlim(1, 1);
 
             using BrNetworkSnmpClient snmpClient = new BrNetworkSnmpClient();
@@ -165,14 +165,14 @@ namespace Rendatix.AppDevKit.Query2.LibraryInterface
                     // rest from being written.
                     BrSnmpRequest snmpRequest = new BrSnmpRequest(BrAsn1ProtocolDataUnit.Function.Set, 0, 1, "internal");
                     snmpRequest.AddVarbind(mibObj.Mib, node);
-                    snmpResposeList.Add((mibObj, snmpClient.RequestSet(snmpRequest, _urlPeriod, _urlRetry).State));
+                    snmpResposeList.Add((mibObj, snmpClient.RequestSet(snmpRequest, setPeriod, setRetry).State));
                 }
 
-                var enableSuccess = snmpResposeList.FirstOrDefault(m => m.Item1.OidType == BrOID.PredefinedOidType.OID_BrMySoraClientEnable).Item2 == BrSnmpResult.SnmpState.OK;
-                var bocOPESuccess = snmpResposeList.FirstOrDefault(m => m.Item1.OidType == BrOID.PredefinedOidType.OID_BOCEnable).Item2 == BrSnmpResult.SnmpState.OK;
-                var opeEnableSuccess = snmpResposeList.FirstOrDefault(m => m.Item1.OidType == BrOID.PredefinedOidType.OID_BOCOPEEnable).Item2 == BrSnmpResult.SnmpState.OK;
+                var clientEnableSuccess = snmpResposeList.FirstOrDefault(m => m.Item1.OidType == BrOID.PredefinedOidType.OID_BrMySoraClientEnable).Item2 == BrSnmpResult.SnmpState.OK;
+                var bocEnableSuccess = snmpResposeList.FirstOrDefault(m => m.Item1.OidType == BrOID.PredefinedOidType.OID_BOCEnable).Item2 == BrSnmpResult.SnmpState.OK;
+                var bocOPEEnableSuccess = snmpResposeList.FirstOrDefault(m => m.Item1.OidType == BrOID.PredefinedOidType.OID_BOCOPEEnable).Item2 == BrSnmpResult.SnmpState.OK;
 
-                return enableSuccess && bocOPESuccess && opeEnableSuccess;
+                return clientEnableSuccess && bocEnableSuccess && bocOPEEnableSuccess;
             }
 
             return false;
