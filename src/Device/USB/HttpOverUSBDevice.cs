@@ -167,9 +167,9 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
             var prtAlertDescriptionMib = new OID_PrtAlertDescription().Mib;
             var brInfoSupplyTypeMib = new OID_BrInfoSupplyType().Mib;
 
-            var statusMessage = new LocalStatusMessage(DeviceType.Printer, culture);
+            var localStatusMessage = new LocalStatusMessage(DeviceType.Printer, culture);
 
-            var offlineMessage = statusMessage.GetMessage(StatusInformation.OFFLINE_StatusCode);
+            var offlineMessage = localStatusMessage.GetMessage(StatusInformation.OFFLINE_StatusCode);
             var (resultCode, url) = GetDeviceUrlViaHttpOverUSBBridge();
 
             if (resultCode != ResultCode.Success)
@@ -205,8 +205,8 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
 
             var statusCode = 0;
             var statusType = StatusType.System;
-            var statusMessage2 = string.Empty;
-            var statusMessage3 = string.Empty;
+            var brInfoAlertDescription = string.Empty;
+            var prtAlertDescription = string.Empty;
             var supplyType = SuppliesMethodType.Unknown;
             foreach (var (mib, hexString) in list)
             {
@@ -219,7 +219,6 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
 
                 if (Equals(statusTypeMib, mib))
                 {
-                    int.TryParse(hexString, out var typeNum);
                     // Parses the raw value as a StatusType name or number. On failure statusType
                     // is left at its default.
                     Enum.TryParse(hexString, out statusType);
@@ -228,13 +227,13 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
 
                 if (Equals(brinfoAlertStatusDescriptionMib, mib))
                 {
-                    statusMessage2 = ConvertUTF8StringFromHEXString(hexString);
+                    brInfoAlertDescription = ConvertUTF8StringFromHEXString(hexString);
                     continue;
                 }
 
                 if (Equals(prtAlertDescriptionMib, mib))
                 {
-                    statusMessage3 = ConvertUTF8StringFromHEXString(hexString);
+                    prtAlertDescription = ConvertUTF8StringFromHEXString(hexString);
                     continue;
                 }
 
@@ -247,15 +246,15 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
 
             // A missing or empty vendor alert description falls back to the printer MIB alert
             // description.
-            if (statusMessage2 == string.Empty)
+            if (brInfoAlertDescription == string.Empty)
             {
-                statusMessage2 = statusMessage3;
+                brInfoAlertDescription = prtAlertDescription;
             }
 
             // Supply levels are fetched in a second request, after supplyType is known.
-            var _SupplyStatusList = await GetSupplyInfoViaHttp(url, supplyType).ConfigureAwait(false);
+            var supplyStatusList = await GetSupplyInfoViaHttp(url, supplyType).ConfigureAwait(false);
 
-            return new StatusInformation(statusCode, statusMessage2, statusType, supplyType, _SupplyStatusList);
+            return new StatusInformation(statusCode, brInfoAlertDescription, statusType, supplyType, supplyStatusList);
         }
 
         async
@@ -296,12 +295,12 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
             {
                 // Requested only while the order cache is empty. Adds 4 cartridge numbers, then 4
                 // colors, then 4 marker colorants, 12 entries after the maintenance MIBs.
-                var ixiList = Enumerable.Range(1, 4)
+                var cartridgeNumberMibs = Enumerable.Range(1, 4)
                     .Select(index => new OID_SupplyCartridgeNumber(index)?.Mib);
-                baseMibList.AddRange(ixiList);
+                baseMibList.AddRange(cartridgeNumberMibs);
 
-                var colorxList = Enumerable.Range(1, 4).Select(index => new OID_SupplyCartridgeColor(index)?.Mib);
-                baseMibList.AddRange(colorxList);
+                var cartridgeColorMibs = Enumerable.Range(1, 4).Select(index => new OID_SupplyCartridgeColor(index)?.Mib);
+                baseMibList.AddRange(cartridgeColorMibs);
 
                 var markerColorantList = Enumerable.Range(1, 4).Select(index => new OID_PrtMarkerColorant(index)?.Mib);
                 baseMibList.AddRange(markerColorantList);
@@ -337,7 +336,7 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
 
             if (_orderList.Count == 0)
             {
-                var _SupplyList = new List<SuppliesBaseInformation>();
+                var supplyList = new List<SuppliesBaseInformation>();
 
                 // Reads the cartridge numbers at indexes 4..7. Each one's color code is 4 entries
                 // later, at 8..11.
@@ -369,7 +368,7 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
 
                     if (supplyDetailedType != SuppliesDetailedType.Unknown)
                     {
-                        _SupplyList.Add(new SuppliesBaseInformation(SuppliesType.Ink_Toner, supplyDetailedType, supplyType,
+                        supplyList.Add(new SuppliesBaseInformation(SuppliesType.Ink_Toner, supplyDetailedType, supplyType,
                             cartridgeName));
                     }
                 }
@@ -387,7 +386,7 @@ namespace Norvirex.AppDevKit.Query2.Device.USB
                     var supplyDetailedType = String2SupplyDetailedType.Change(ConvertUTF8StringFromHEXString(detailedTypeString));
                     // Adds null when no cartridge matched this colorant, so the cache can hold
                     // null entries.
-                    _orderList.Add(_SupplyList.FirstOrDefault(
+                    _orderList.Add(supplyList.FirstOrDefault(
                         s => { return s.DetailedType == supplyDetailedType; }));
                 }
                 _orderList.RemoveAll(s => s == null);

@@ -60,15 +60,15 @@ namespace Norvirex.AppDevKit.Query2.ETC.OS.Win
         {
             // The USB port name is found first so that it can be compared with each print queue's
             // port name.
-            var usbPortTerm = new PrinterDriverPortManager().GetUSBPortName(venderID, productID, serialNumber);
+            var usbPortName = new PrinterDriverPortManager().GetUSBPortName(venderID, productID, serialNumber);
             var printServer = new LocalPrintServer();
-            var prints = printServer.GetPrintQueues();
-            foreach (var print in prints)
+            var printQueues = printServer.GetPrintQueues();
+            foreach (var printQueue in printQueues)
             {
                 // The comparison is exact and case-sensitive. The first matching queue wins, and
                 // null is returned when no queue uses that port.
-                if (print.QueuePort.Name.Equals(usbPortTerm))
-                    return print.FullName;
+                if (printQueue.QueuePort.Name.Equals(usbPortName))
+                    return printQueue.FullName;
             }
             return null;
         }

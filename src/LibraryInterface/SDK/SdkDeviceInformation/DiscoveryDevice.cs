@@ -57,11 +57,11 @@ namespace Norvirex.AppDevKit.Query2.LibraryInterface.SDK.SdkDeviceInformation
         private DiscoverCondition   CreateDiscoverCondition(List<ConnectionType> connectionTypes)
         {
             // Every type other than IPv4Network maps to Usb; duplicates are passed on as they are.
-            var connectionFlag  = connectionTypes.Select(t => t == ConnectionType.IPv4Network ? BrConnectionType.Ethernet : BrConnectionType.Usb).ToList();
+            var brConnectionTypes  = connectionTypes.Select(t => t == ConnectionType.IPv4Network ? BrConnectionType.Ethernet : BrConnectionType.Usb).ToList();
 
             return new DiscoverCondition()
             {
-                ConnectionTypes      = connectionFlag,
+                ConnectionTypes      = brConnectionTypes,
             };
         }
 

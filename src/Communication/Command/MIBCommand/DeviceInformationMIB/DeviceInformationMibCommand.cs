@@ -107,11 +107,11 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.DeviceInfor
     {
         public async Task<DeviceTypeData> QueryAsync(IBrNetworkClientFactory factory, IBrIPAddress ipAddress, CancellationToken? token = null)
         {
-            var finisher = new OID_PrintEngineType();
-            var printType = await new SingleMibCommand().SendAsync(factory, ipAddress, finisher, token).ConfigureAwait(false);
+            var engineTypeOid = new OID_PrintEngineType();
+            var printType = await new SingleMibCommand().SendAsync(factory, ipAddress, engineTypeOid, token).ConfigureAwait(false);
 
-            var adkDirect = new OID_ScanSupport();
-            var result = await new SingleMibCommand().SendAsync(factory, ipAddress, adkDirect, token).ConfigureAwait(false);
+            var scanSupportOid = new OID_ScanSupport();
+            var result = await new SingleMibCommand().SendAsync(factory, ipAddress, scanSupportOid, token).ConfigureAwait(false);
             // A missing reply compares unequal to true, so no answer counts as no scan support.
             var isScanSupeorted = result == true;
 

@@ -66,19 +66,19 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.MIBCommand.SyncDeviceD
         /// </summary>
         private byte[] ConvertToDateTime(DateTime date)
         {
-            byte[] resoponseData = new byte[8];
+            byte[] requestData = new byte[8];
             int pos = 0;
             // 2024 >> 8 is 7 and the low byte of 2024 is 232, matching how the reader rebuilds the
             // year.
-            resoponseData[pos++] = (byte)(date.Year >> 8);
-            resoponseData[pos++] = (byte)date.Year;
-            resoponseData[pos++] = (byte)date.Month;
-            resoponseData[pos++] = (byte)date.Day;
-            resoponseData[pos++] = (byte)date.Hour;
-            resoponseData[pos++] = (byte)date.Minute;
-            resoponseData[pos++] = (byte)date.Second;
-            resoponseData[pos++] = 0;
-            return resoponseData;
+            requestData[pos++] = (byte)(date.Year >> 8);
+            requestData[pos++] = (byte)date.Year;
+            requestData[pos++] = (byte)date.Month;
+            requestData[pos++] = (byte)date.Day;
+            requestData[pos++] = (byte)date.Hour;
+            requestData[pos++] = (byte)date.Minute;
+            requestData[pos++] = (byte)date.Second;
+            requestData[pos++] = 0;
+            return requestData;
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Command.PJLCommand.StatusInfor
                 lifePageCountIsEnable = await new LifePageCountPJLCommand().QueryIsEnableDisplayLifePageCountAsync(communication, token).ConfigureAwait(false);
             }
 
-            SuppliesMethodType supplyMethod = default;
+            SuppliesMethodType supplyMethod;
             if (funcCapabilities.Any(c => c == DeviceFunctionCapability.SupplyMethodType))
             { 
                 supplyMethod = await new SupplyMethodPJLCommand().QueryAsync(communication, token).ConfigureAwait(false);

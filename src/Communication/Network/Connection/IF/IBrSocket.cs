@@ -9,7 +9,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Connection.IF
     {
         void Connect(string hostName, int port);
 
-        void Connect(IBrIPAddress localIP, int port);
+        void Connect(IBrIPAddress destination, int port);
 
         int Send(byte[] buffer);
 

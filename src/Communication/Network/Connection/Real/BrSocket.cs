@@ -45,11 +45,11 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Connection.Real
         /// <summary>
         /// コネクト
         /// </summary>
-        /// <param name="localIP">接続するデバイスのIP</param>
+        /// <param name="destination">接続するデバイスのIP</param>
         /// <param name="port">接続するポート</param>
-        public void Connect(IBrIPAddress localIP, int port)
+        public void Connect(IBrIPAddress destination, int port)
         {
-            Connect(localIP.GetIPAddressString(), port);
+            Connect(destination.GetIPAddressString(), port);
         }
 
         /// <summary>
@@ -59,9 +59,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Connection.Real
         /// <returns>送信した長さ</returns>
         public int Send(byte[] buffer)
         {
-            int sendLength = _Socket.Send(buffer);
-
-            return sendLength;
+            return _Socket.Send(buffer);
         }
 
         /// <summary>

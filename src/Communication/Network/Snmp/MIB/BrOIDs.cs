@@ -40,7 +40,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
         {
             bool isStringQuery = false;
             int colorInsertPosition = -1;
-            bool isPrinter = true;
+            bool needsEngineTypeQuery = true;
 
             // OID_PrintEngineTypeが含まれているかをチェック
             for(int i = 0; i < oids.Count; i++)
@@ -51,7 +51,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
                 {
                     // If the caller already lists OID_PrintEngineType, nothing is inserted. Its
                     // position is then left to the caller, and it must come before OID_PrintColor.
-                    isPrinter = false;
+                    needsEngineTypeQuery = false;
                 }
                 if (!isStringQuery)
                 {
@@ -68,7 +68,7 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
             // already in _results when OID_PrintColor.CanQuery reads it. This happens only when
             // the caller did not list OID_PrintEngineType. The insert changes the caller's list,
             // so the later loop walks one more item than was passed in.
-            if (colorInsertPosition >= 0 && isPrinter)
+            if (colorInsertPosition >= 0 && needsEngineTypeQuery)
             {
                 // OID_PrintEngineType を OID_PrintColorの直前に挿入しておく（重要)
                 oids.Insert(colorInsertPosition, new OID_PrintEngineType());
@@ -601,10 +601,10 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
                     // OID_PrintEngineType がモノクロの場合、本OIDはカバレッジ値が返却された
                     // 場合はカラー、それ以外はモノクロとして扱う
                     BrAsn1Integer node = result.Results[0].Value as BrAsn1Integer;
-                    // An engine type of 2 skips the colour query. A missing engine-type answer, or
-                    // one that is not an integer, also skips it, because this returns false when
-                    // there are no results at all.
-                    return node != null && node.GetValue() != 2;
+                    // An OTHER_MODEL engine type skips the colour query. A missing engine-type
+                    // answer, or one that is not an integer, also skips it, because this returns
+                    // false when there are no results at all.
+                    return node != null && node.GetValue() != (int)BrPrinterModelType.OTHER_MODEL;
                 }
                 return false;
             }
@@ -779,19 +779,18 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.MIB
                 // The command list is the text between "CMD:" and the next ";". For example,
                 // "MFG:X;CMD:PCL,PJL;" gives "PCL,PJL", which contains "PCL", so the result is
                 // true. If "CMD:" is missing, or no ";" follows it, the result is false.
-                string s = data;
                 string pat = "CMD:";
-                int start = s.IndexOf(pat);
+                int start = data.IndexOf(pat);
                 int idx = start + pat.Length;
-                int end = start >= 0 ? s.IndexOf(";", idx) : -1;
+                int end = start >= 0 ? data.IndexOf(";", idx) : -1;
 
                 if (start >= 0 && end >= 0)
                 {
-                    string data2 = s.Substring(idx, end - idx);
+                    string commandList = data.Substring(idx, end - idx);
                     // These are substring tests, so a token that only contains one of these names
                     // as part of a longer word also counts.
-                    if (data2.Contains(HBP_SUPPORT_VALUE1) || data2.Contains(HBP_SUPPORT_VALUE2)
-                        || data2.Contains(HBP_SUPPORT_VALUE3))
+                    if (commandList.Contains(HBP_SUPPORT_VALUE1) || commandList.Contains(HBP_SUPPORT_VALUE2)
+                        || commandList.Contains(HBP_SUPPORT_VALUE3))
                     {
                         return true;
                     }

@@ -145,11 +145,11 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.SnmpCore
                 // ends the whole query.
                 token?.ThrowIfCancellationRequested();
                 // receive response
-                byte[] responsez = socket.Receive(BufferSize);
+                byte[] responseBytes = socket.Receive(BufferSize);
 
                 token?.ThrowIfCancellationRequested();
                 // parse response
-                var response = new BrSnmpPacket(responsez);
+                var response = new BrSnmpPacket(responseBytes);
 
                 // An invalid packet or an SNMP error status returns null instead of throwing, so
                 // it is not retried and callers must handle null.
@@ -233,11 +233,11 @@ namespace Norvirex.AppDevKit.Query2.Communication.Network.Snmp.SnmpCore
                 // As in the read path, a cancel after send or receive skips the retries.
                 token?.ThrowIfCancellationRequested();
                 // receive response
-                byte[] responsez = socket.Receive(BufferSize);
+                byte[] responseBytes = socket.Receive(BufferSize);
 
                 token?.ThrowIfCancellationRequested();
                 // parse response
-                var response = new BrSnmpPacket(responsez);
+                var response = new BrSnmpPacket(responseBytes);
 
                 // A failure reported in the reply gives null instead of an exception and is not
                 // retried.

@@ -137,12 +137,12 @@ namespace Norvirex.AppDevKit.Query2.Communication.USB.Connection.Real
                 PjlQueryList.Add(sendData);
             }
 
-            var tmp = await sendData.QueryResultAsync(CommunicationTimeout).ConfigureAwait(false);
+            var result = await sendData.QueryResultAsync(CommunicationTimeout).ConfigureAwait(false);
             // The thread fails a cancelled query with OtherError, and this line turns that into
             // OperationCanceledException. It also throws if cancellation comes after a real reply.
             token?.ThrowIfCancellationRequested();
 
-            return tmp;
+            return result;
         }
 
         #endregion

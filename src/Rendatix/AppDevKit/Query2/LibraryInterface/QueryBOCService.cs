@@ -81,7 +81,7 @@ namespace Rendatix.AppDevKit.Query2.LibraryInterface
 
             var setPeriod = 1000;
             var setRetry = 3;
-            var _semaphr = new SemaphoreSlim(1, 1);
+            var semaphore = new SemaphoreSlim(1, 1);
 
             using BrNetworkSnmpClient snmpClient = new BrNetworkSnmpClient();
             var ipaddress = devInfo.ConnectionInfo.IPAddress;
@@ -129,7 +129,7 @@ namespace Rendatix.AppDevKit.Query2.LibraryInterface
                     // the order they were added.
                     var jsonParam = Newtonsoft.Json.JsonConvert.SerializeObject(new Dictionary<string, ArrayList> { { "request", param } });
 
-                    _semaphr.WaitAsync().ConfigureAwait(false);
+                    semaphore.WaitAsync().ConfigureAwait(false);
 
                     try
                     {
@@ -140,7 +140,7 @@ namespace Rendatix.AppDevKit.Query2.LibraryInterface
                     {
                         // Runs in finally so an exception from the set request still releases the
                         // semaphore.
-                        _semaphr.Release();
+                        semaphore.Release();
                     }
 
                     return result;
