@@ -29,7 +29,7 @@ namespace Query2.Tests
         [Fact]
         public async Task UsbPrinterAnsweringQuestionMarkToDeviceStatusGetsTheLocalMessage()
         {
-            var usb = Environment.GetEnvironmentVariable("QUERY2_USB_DEVICE_ADDRESS");
+            var previousAddress = Environment.GetEnvironmentVariable("QUERY2_USB_DEVICE_ADDRESS");
             Environment.SetEnvironmentVariable("QUERY2_USB_DEVICE_ADDRESS", Devices.Basic);
             try
             {
@@ -40,7 +40,7 @@ namespace Query2.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("QUERY2_USB_DEVICE_ADDRESS", usb);
+                Environment.SetEnvironmentVariable("QUERY2_USB_DEVICE_ADDRESS", previousAddress);
             }
         }
 
@@ -49,7 +49,7 @@ namespace Query2.Tests
         {
             var created = await QueryServiceEx.CreateServiceAsync(Devices.Basic, new CultureInfo("ja-JP"));
             using var service = created.Value;
-            var saved = SerializableObject.SerializeToXmlString(((QueryServiceEx)service).GetQueryCapabilities().GetSerializableObject());
+            var saved = SerializableObject.SerializeToXmlString(service.GetQueryCapabilities().GetSerializableObject());
             var capabilities = new QueryCapabilities { SerializedData = SerializableObject.DeserializeFrom<QuerySerializableObject>(saved) };
             using var restored = QueryServiceEx.RestoreService(capabilities);
             var status = await QueryServiceExTests.ReportAsync<DeviceStatusInformationXml>(restored, QueryParam.GetStatus);

@@ -112,7 +112,7 @@ namespace Query2.Tests
         public async Task SavedServiceIsRestoredWithoutAskingTheDeviceAgain()
         {
             using var service = await CreateAsync(Devices.Full);
-            var capabilities = ((QueryServiceEx)service).GetQueryCapabilities();
+            var capabilities = service.GetQueryCapabilities();
             using var restored = QueryServiceEx.RestoreService(capabilities);
             Assert.Equal(service.SupportParams, restored.SupportParams);
             var status = await ReportAsync<DeviceStatusInformationXml>(restored, QueryParam.GetStatus);

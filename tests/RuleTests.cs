@@ -19,7 +19,7 @@ using Xunit;
 namespace Query2.Tests
 {
     /// <summary>
-    /// The rules under the jobs that need no device: the parsers of device replies, the XML
+    /// The rules that need no device: the parsers of device replies, the XML
     /// writers, the message table and the port names.
     /// </summary>
     public class RuleTests
@@ -74,7 +74,7 @@ namespace Query2.Tests
         public void LocalMessageFallsBackToEnglishAndToTheUnknownStatusText()
         {
             Assert.Equal("Ready", new LocalStatusMessage(DeviceType.PrintLedDevice, new CultureInfo("fr-FR")).GetMessage(10001));
-            Assert.Equal("オフライン", new LocalStatusMessage(DeviceType.All, new CultureInfo("ja-JP")).GetMessage(0));
+            Assert.Equal("オフライン", new LocalStatusMessage(DeviceType.All, new CultureInfo("ja-JP")).GetMessage(StatusInformation.OFFLINE_StatusCode));
             Assert.Equal("Unknown status", new LocalStatusMessage(DeviceType.DocumentScanner, CultureInfo.InvariantCulture).GetMessage(12345));
         }
 

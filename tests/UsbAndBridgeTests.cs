@@ -39,7 +39,7 @@ namespace Query2.Tests
                 var firmware = await QueryServiceExTests.ReportAsync<FirmwareInformationXml>(service, QueryParam.GetFirmwareInfo);
                 Assert.Equal(new[] { "MAIN=Z1.23", "SUB1=1.05" }, firmware.FirmVersions.FirmVersion.Select(f => f.FirmID + "=" + f.Version));
                 Assert.Equal(QueryState.ErrorUnavaliableFunction, (await service.QueryDeviceInformationXmlAsync(QueryParam.GetScanCount)).Result);
-                capabilities = ((QueryServiceEx)service).GetQueryCapabilities();
+                capabilities = service.GetQueryCapabilities();
             }
             using (var restored = QueryServiceEx.RestoreService(capabilities))
             {
@@ -104,7 +104,7 @@ namespace Query2.Tests
             var firmware = await QueryServiceExTests.ReportAsync<FirmwareInformationXml>(service, QueryParam.GetFirmwareInfo);
             Assert.Equal(new[] { "MAIN=Z1.23", "SUB1=1.05" }, firmware.FirmVersions.FirmVersion.Select(f => f.FirmID + "=" + f.Version));
 
-            var bridge = Environment.GetEnvironmentVariable("QUERY2_BRIDGE_DEVICES");
+            var previousDevices = Environment.GetEnvironmentVariable("QUERY2_BRIDGE_DEVICES");
             Environment.SetEnvironmentVariable("QUERY2_BRIDGE_DEVICES", null);
             try
             {
@@ -112,7 +112,7 @@ namespace Query2.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("QUERY2_BRIDGE_DEVICES", bridge);
+                Environment.SetEnvironmentVariable("QUERY2_BRIDGE_DEVICES", previousDevices);
             }
         }
     }

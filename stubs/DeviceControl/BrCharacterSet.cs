@@ -50,7 +50,7 @@ namespace Norvirex.Common.DeviceControl
                     return Encoding.GetEncoding("iso-8859-5");
                 case 12:
                     return Encoding.GetEncoding("iso-8859-9");
-                case 17:
+                case (int)BrCharacterSet.Japanese:
                     return Encoding.GetEncoding("shift_jis");
                 default:
                     return Encoding.UTF8;

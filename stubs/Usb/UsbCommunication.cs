@@ -215,10 +215,10 @@ namespace brml04Wrapper
         /// reply arrives within a short wait, the read comes back empty and any partial reply is kept
         /// for a later read.
         /// </summary>
-        /// <param name="n">Longest wait in milliseconds; this stand-in waits at most 200 ms of it.</param>
+        /// <param name="timeoutMilliseconds">Longest wait in milliseconds; this stand-in waits at most 200 ms of it.</param>
         /// <returns>The reply, or an empty result; ErrorClosedState when the link is not open;
         /// Error_FailedCommunication when the device has ended the connection and no whole reply is left.</returns>
-        public UsbCommunicationReceiveResult ReceiveData(int n)
+        public UsbCommunicationReceiveResult ReceiveData(int timeoutMilliseconds)
         {
             lock (_Lock)
             {
@@ -227,7 +227,7 @@ namespace brml04Wrapper
                     return CreateResult(UsbCommunicationResult.ErrorClosedState, new byte[] { });
                 }
 
-                var deadline = Environment.TickCount64 + Math.Max(0, Math.Min(n, ReplyWaitMilliseconds));
+                var deadline = Environment.TickCount64 + Math.Max(0, Math.Min(timeoutMilliseconds, ReplyWaitMilliseconds));
                 var buffer = new byte[4096];
                 while (true)
                 {
